@@ -1,0 +1,1686 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Crafting grid panel: matches the grid against recipes, and also handles tool repair, scrap
+/// breakdown and weapon part breakdown. The output slot is a separate NGuiInvGridCrafted grid, and
+/// this panel listens to it for changes.
+/// </summary>
+public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChangedListener
+{
+	public static NGuiInvGridCrafting Instance;
+
+	public Transform CraftedGrid;
+
+	public Transform RecipeList;
+
+	public Transform btnCraft;
+
+	public Transform sprPreview;
+
+	public Transform sprPreviewFilled;
+
+	public Transform sprPreviewPercentage;
+
+	public Transform lblTimeValue;
+
+	public Transform lblCountValue;
+
+	public Transform lblOutput;
+
+	public NGuiInvGridCrafted uiInvGridCraftedItem;
+
+	public NGuiInvGrid uiBag;
+
+	public NGuiInvGrid uiQuickAccess;
+
+	private UISprite sprPreviewImage;
+
+	private UISprite sprCraftingProgress;
+
+	private UISprite sprCraftingProgressPercentage;
+
+	private UILabel lblTime;
+
+	private UILabel lblCount;
+
+	private UILabel lblOutputName;
+
+	private NGuiListCraftableItems uiListCraftableItems;
+
+	private GameManager gameManager;
+
+	private bool isCrafting;
+
+	/// <summary>
+	/// Game timer tick at which crafting progress was last taken into account. The gap between this
+	/// and the current tick becomes elapsed seconds, at 20 ticks per second.
+	/// </summary>
+	private ulong deltaWorldTick;
+
+	private int totalLeftToCraft;
+
+	/// <summary>
+	/// Seconds left on the unit being crafted now. A value of -1 means no timer has been started,
+	/// and resetTimers reloads it only when it holds that value.
+	/// </summary>
+	private float currentRecipeTimer;
+
+	private Recipe currentRecipeToCraft;
+
+	private Recipe lastRecipeToCraft;
+
+	private ItemValue repairedItem;
+
+	/// <summary>
+	/// Part: the output slot holds a weapon that has been split into the grid. Recipe: the output
+	/// slot holds an item whose scrap recipe was laid into the grid. In both modes the grid holds a
+	/// preview, not real ingredients.
+	/// </summary>
+	private NGuiInvGridCrafting.BreakdownType breakDownType;
+
+	private Recipe lastCraftingPreview;
+
+	private bool isUnlockRecipe;
+
+	private bool isGiveExp;
+
+	/// <summary>
+	/// Set when a recipe is picked from the list. UpdateCraftedItem then keeps that recipe once
+	/// instead of matching the grid, and clears this flag.
+	/// </summary>
+	private bool isRecipeFromList;
+
+	/// <summary>
+	/// Earliest realtime at which the craft button is accepted again. It gives a 0.1 second
+	/// debounce.
+	/// </summary>
+	private float lastSpacebarTime;
+
+	public enum BreakdownType
+	{
+		None,
+		Part,
+		Recipe
+	}
+
+	public enum UpdateCraftedItemReason
+	{
+		None,
+		CraftingAdded,
+		CraftingRemoved,
+		CraftedRemoved
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+		this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
+		GameManager.Instance.OnWorldChanged += this.Instance_onWorldChanged;
+	}
+
+	/// <summary>
+	/// Recipe references are dropped when the world changes, because they belong to the old world.
+	/// </summary>
+	private void Instance_onWorldChanged(World _world)
+	{
+		this.currentRecipeToCraft = null;
+		this.lastRecipeToCraft = null;
+		this.lastCraftingPreview = null;
+		this.setRecipeName();
+	}
+
+	private void OnDestroy()
+	{
+		if (GameManager.Instance != null)
+		{
+			GameManager.Instance.OnWorldChanged -= this.Instance_onWorldChanged;
+		}
+	}
+
+	/// <summary>
+	/// Must run before OnEnable and Update, because those use the sprites, labels and list taken
+	/// here without null checks.
+	/// </summary>
+	public void Initialize()
+	{
+		NGuiInvGridCrafting.Instance = this;
+		this.gameManager = (GameManager)UnityEngine.Object.FindObjectOfType(typeof(GameManager));
+		this.grid = base.transform.Find("Grid").transform;
+		this.uiGrid = this.grid.gameObject.GetComponent<UIGrid>();
+		this.uiGrid.maxPerLine = this.col;
+		if (this.CraftedGrid)
+		{
+			this.uiInvGridCraftedItem = this.CraftedGrid.GetComponent<NGuiInvGridCrafted>();
+			this.uiInvGridCraftedItem.AddChangeListener(this);
+		}
+		if (this.RecipeList)
+		{
+			this.uiListCraftableItems = this.RecipeList.GetComponent<NGuiListCraftableItems>();
+		}
+		if (this.btnCraft)
+		{
+			this.btnCraft.GetComponent<NGuiButtonOnClickHandler>().OnClickDelegate = this;
+		}
+		if (this.sprPreview)
+		{
+			this.sprPreviewImage = this.sprPreview.GetComponent<UISprite>();
+		}
+		if (this.sprPreviewFilled)
+		{
+			this.sprCraftingProgress = this.sprPreviewFilled.GetComponent<UISprite>();
+		}
+		if (this.sprPreviewPercentage)
+		{
+			this.sprCraftingProgressPercentage = this.sprPreviewPercentage.GetComponent<UISprite>();
+		}
+		if (this.lblCountValue)
+		{
+			this.lblCount = this.lblCountValue.GetComponent<UILabel>();
+		}
+		if (this.lblTimeValue)
+		{
+			this.lblTime = this.lblTimeValue.GetComponent<UILabel>();
+		}
+		if (this.lblOutput)
+		{
+			this.lblOutputName = this.lblOutput.GetComponent<UILabel>();
+		}
+		// This dereferences uiListCraftableItems even when RecipeList is unset, so the recipe list
+		// is required.
+		if (this.uiListCraftableItems.InvGridBag != null)
+		{
+			this.uiBag = this.uiListCraftableItems.InvGridBag.GetComponent<NGuiInvGrid>();
+		}
+		if (this.uiListCraftableItems.InvGridQuickAccess != null)
+		{
+			this.uiQuickAccess = this.uiListCraftableItems.InvGridQuickAccess.GetComponent<NGuiInvGrid>();
+		}
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		this.UpdateContent();
+		this.uiInvGridCraftedItem.UpdateContent();
+		// When the panel reopens with a weapon that the user placed in the output slot, its parts
+		// are laid out into the grid again.
+		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Part && this.uiInvGridCraftedItem.IsItemPlacedByUser() && !this.uiInvGridCraftedItem.GetItemStack()[0].IsEmpty())
+		{
+			Recipe firstWeaponPartRecipe = CraftingManager.GetFirstWeaponPartRecipe(this.uiInvGridCraftedItem.GetItemStack()[0].itemValue);
+			this.currentRecipeToCraft = firstWeaponPartRecipe;
+			if (firstWeaponPartRecipe != null)
+			{
+				this.breakDownPartBasedItem(firstWeaponPartRecipe);
+				this.updateGridBackgroundForRecipePreview(firstWeaponPartRecipe);
+				return;
+			}
+		}
+		else if (this.currentRecipeToCraft == null)
+		{
+			this.sprPreviewImage.gameObject.SetActive(false);
+			this.sprCraftingProgress.gameObject.SetActive(false);
+			this.currentRecipeTimer = -1f;
+		}
+		else
+		{
+			// UpdateCraftedItem resets the timer to a full recipe time. The value is saved before
+			// the call and put back after it, so progress survives the reopen.
+			float num = this.currentRecipeTimer;
+			this.UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason.None);
+			this.currentRecipeTimer = num;
+		}
+		this.updateGridBackgroundForRecipe(false);
+	}
+
+	protected override void createSlots()
+	{
+		base.createSlots();
+		this.updateGridBackgroundForRecipe(false);
+	}
+
+	/// <summary>
+	/// In Recipe mode the grid shows scrap ingredients. Any count change cancels that preview and
+	/// clears the output slot before the count is applied.
+	/// </summary>
+	public override void OnItemCountChanged(int _idx, int _count)
+	{
+		base.OnItemCountChanged(_idx, _count);
+		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Recipe)
+		{
+			this.uiInvGridCraftedItem.GetItemStack()[0] = ItemStack.Empty.Clone();
+			this.uiInvGridCraftedItem.UpdateContent();
+			this.items[_idx].count = _count;
+			this.UpdateContent();
+			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
+		}
+	}
+
+	public override void OnItemRemoved(int _idx)
+	{
+		base.OnItemRemoved(_idx);
+		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Part)
+		{
+			this.uiInvGridCraftedItem.ClearItemStack();
+			this.uiInvGridCraftedItem.UpdateContent();
+			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
+		}
+		// Crafting stops and the recipe is dropped when the remaining grid can no longer make the
+		// current recipe.
+		if (this.currentRecipeToCraft == null || !new CraftingGrid(this.items, this.col, this.row).CanCraft(this.currentRecipeToCraft))
+		{
+			this.isCrafting = false;
+			this.sprCraftingProgress.fillAmount = 0f;
+			this.sprCraftingProgressPercentage.fillAmount = 0f;
+			this.sprPreviewImage.gameObject.SetActive(false);
+			this.sprCraftingProgress.gameObject.SetActive(false);
+			this.resetTimers();
+			this.resetOutputCount();
+			this.resetCurrentRecipe();
+			this.setRecipeName();
+		}
+	}
+
+	public override void OnItemAdded(int _idx, ItemStack _itemStack)
+	{
+		base.OnItemAdded(_idx, _itemStack);
+		// Adding anything to the grid cancels a weapon part breakdown preview.
+		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Part)
+		{
+			this.uiInvGridCraftedItem.ClearItemStack();
+			this.uiInvGridCraftedItem.UpdateContent();
+			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
+		}
+		this.UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason.None);
+	}
+
+	public Recipe GetCraftableRecipe()
+	{
+		return this.currentRecipeToCraft;
+	}
+
+	protected bool inputMatchesOutput()
+	{
+		foreach (ItemStack itemStack in this.items)
+		{
+			// This compares against output slot 0, so it assumes the output grid has at least one
+			// slot.
+			if (itemStack.itemValue.type.Equals(this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.type))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Returns the first non-empty ingredient's value, or a fresh None when the grid is empty.
+	/// </summary>
+	protected ItemValue matchingInputItem()
+	{
+		foreach (ItemStack itemStack in this.items)
+		{
+			if (!itemStack.itemValue.IsEmpty())
+			{
+				return itemStack.itemValue;
+			}
+		}
+		return ItemValue.None.Clone();
+	}
+
+	/// <summary>
+	/// Game stat CraftTimer: 0 means instant crafting, 2 halves the time, and any other value uses
+	/// the recipe time. -1 means there is no recipe.
+	/// </summary>
+	protected float GetModifiedRecipeTime()
+	{
+		float num = -1f;
+		if (this.currentRecipeToCraft != null)
+		{
+			num = this.currentRecipeToCraft.craftingTime;
+			if (GameStats.GetInt(EnumGameStats.CraftTimer) == 0)
+			{
+				num = 0f;
+			}
+			else if (GameStats.GetInt(EnumGameStats.CraftTimer) == 2)
+			{
+				num /= 2f;
+			}
+		}
+		return num;
+	}
+
+	protected void resetTimers()
+	{
+		if (this.currentRecipeToCraft == null)
+		{
+			// Resets the timer label to 0:00. The "crafting_timer" format takes minutes, a
+			// zero-pad string and seconds.
+			this.lblTime.text = string.Format("crafting_timer", 0, 0, 0);
+			this.currentRecipeTimer = -1f;
+			this.totalLeftToCraft = 0;
+		}
+		// The tick base is moved to now, so time that passed while crafting was idle is not
+		// counted later.
+		this.deltaWorldTick = GameTimer.Instance.ticks;
+		if (this.currentRecipeTimer == -1f)
+		{
+			this.currentRecipeTimer = this.GetModifiedRecipeTime();
+		}
+	}
+
+	protected void resetOutputCount()
+	{
+		if (this.currentRecipeToCraft == null)
+		{
+			this.lblCount.text = "0";
+		}
+	}
+
+	protected void resetCurrentRecipe()
+	{
+		this.sprCraftingProgress.fillAmount = 0f;
+		this.sprCraftingProgressPercentage.fillAmount = 0f;
+		this.currentRecipeToCraft = null;
+		this.sprPreviewImage.gameObject.SetActive(false);
+		this.sprCraftingProgress.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Crafting is kept only while there is a recipe and the grid has items. When crafting stops,
+	/// the timers and the count label are reset.
+	/// </summary>
+	protected bool checkIsCraftingValid()
+	{
+		this.isCrafting = (this.isCrafting && this.currentRecipeToCraft != null && !this.IsItemStackEmpty());
+		if (!this.isCrafting)
+		{
+			this.resetTimers();
+			this.resetOutputCount();
+		}
+		return this.isCrafting;
+	}
+
+	protected bool checkIsOutputValid()
+	{
+		this.setRecipeName();
+		// A different or unstackable item still sits in the output slot. It is pushed to bag or
+		// belt first, and this frame is skipped.
+		if (this.isCrafting && !this.isOutputEmpty() && !this.checkOutputMatchesAndCanStack())
+		{
+			GameManager.ShowTooltip(this.player, "xuiCraftOutputAlreadyInInventory");
+			this.putOutputInBagOrQuickAccess();
+			return true;
+		}
+		if (this.deltaWorldTick == 0UL)
+		{
+			this.deltaWorldTick = GameTimer.Instance.ticks;
+		}
+		return false;
+	}
+
+	protected bool checkOutputMatchesAndCanStack()
+	{
+		// Uses a bitwise &, so CanStack is evaluated even when the types differ.
+		bool flag = this.currentRecipeToCraft.itemValueType == this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.type;
+		return flag & ItemClass.list[this.currentRecipeToCraft.itemValueType].CanStack();
+	}
+
+	protected void setRecipeName()
+	{
+		if (this.currentRecipeToCraft == null)
+		{
+			this.lblOutputName.text = string.Empty;
+			return;
+		}
+		this.lblOutputName.text = Localization.Get(this.currentRecipeToCraft.GetName(), string.Empty);
+	}
+
+	/// <summary>
+	/// Produces the output for the units whose timer has finished. It removes their ingredients
+	/// from the grid and puts the products into bag or belt, or drops them on the ground.
+	/// </summary>
+	protected void setOutputItem()
+	{
+		ItemValue itemValue = ItemValue.None.Clone();
+		// Repair path. The repaired copy built in repairItemUsingTool becomes the output, and
+		// repairedItem is reset so it is given only once.
+		if (this.repairedItem != null && !this.repairedItem.IsEmpty() && !this.repairedItem.Equals(ItemValue.None))
+		{
+			itemValue = this.repairedItem.Clone();
+			this.repairedItem = ItemValue.None.Clone();
+			if (this.player.Skills != null)
+			{
+				Skill skill = this.player.Skills.GetSkill(itemValue.type, false);
+				ItemClass forId = ItemClass.GetForId(itemValue.type);
+				if (skill != null && forId != null)
+				{
+					skill.AddExperience(forId.CraftingSkillExp, true, -1, true);
+				}
+			}
+		}
+		else
+		{
+			itemValue = new ItemValue(this.currentRecipeToCraft.itemValueType, false);
+			if (ItemClass.GetForId(itemValue.type).HasParts)
+			{
+				// Each grid item whose ItemClass Part index equals i fills part slot i. The first
+				// match wins.
+				for (int i = 0; i < itemValue.Parts.Length; i++)
+				{
+					for (int j = 0; j < this.items.Length; j++)
+					{
+						if (!this.items[j].IsEmpty())
+						{
+							if ((int)ItemClass.GetForId(this.items[j].itemValue.type).Part == i)
+							{
+								itemValue.Parts[i] = this.items[j].itemValue.Clone();
+								break;
+							}
+						}
+					}
+				}
+				for (int k = 0; k < this.items.Length; k++)
+				{
+					if (!this.items[k].IsEmpty())
+					{
+						// An ingredient listed with count 0 counts as an optional attachment. One
+						// of each matching stack is appended to Attachments and taken from the
+						// grid.
+						for (int l = 0; l < this.currentRecipeToCraft.ingredients.Count; l++)
+						{
+							ItemStack itemStack = this.currentRecipeToCraft.ingredients[l];
+							if (itemStack.itemValue.type == this.items[k].itemValue.type && itemStack.count == 0)
+							{
+								int num = itemValue.Attachments.Length;
+								ItemValue[] array = new ItemValue[num + 1];
+								for (int m = 0; m < num; m++)
+								{
+									array[m] = itemValue.Attachments[m].Clone();
+								}
+								array[num] = this.items[k].itemValue.Clone();
+								itemValue.Attachments = array;
+								this.items[k].count--;
+								if (this.items[k].count == 0)
+								{
+									this.items[k].Clear();
+								}
+								break;
+							}
+						}
+					}
+				}
+			}
+			else if (ItemClass.GetForId(itemValue.type).HasQuality)
+			{
+				Skill skill2 = this.player.Skills.GetSkill(itemValue.type, false);
+				ItemClass forId2 = ItemClass.GetForId(itemValue.type);
+				float num3 = 0f;
+				if (skill2 != null && forId2 != null)
+				{
+					// Quality rises by 6 per skill level above 1 plus a fraction of the current
+					// level. For example, level 3 at 50% gives 2*6+3 = 15. Without a skill it is
+					// player level*10 plus a random 0..49. The result is clamped to 1..600.
+					num3 = (float)((skill2.Level - 1) * 6 + (int)(skill2.PercentThisLevel * 6f));
+					skill2.AddExperience(forId2.CraftingSkillExp, true, -1, true);
+				}
+				else
+				{
+					num3 = (float)(this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50));
+				}
+				itemValue.Quality = Mathf.Clamp((int)num3, 1, 600);
+			}
+		}
+		int num4;
+		// With instant crafting, every remaining unit finishes at once.
+		if (this.GetModifiedRecipeTime() == 0f)
+		{
+			num4 = this.totalLeftToCraft;
+		}
+		else
+		{
+			// One unit finishes, plus one more for each full recipe length that the timer overran.
+			// For example, timer -7 with recipe time 3 gives 1+2 = 3 units, capped at
+			// totalLeftToCraft.
+			num4 = 1 + (int)Math.Truncate((double)(Mathf.Abs(this.currentRecipeTimer) / this.GetModifiedRecipeTime()));
+			num4 = Mathf.Clamp(num4, 0, this.totalLeftToCraft);
+		}
+		CraftingGrid craftingGrid = new CraftingGrid(this.items, this.col, this.row);
+		craftingGrid.Remove(this.currentRecipeToCraft, num4);
+		this.SetContent(this.items);
+		int num5 = num4 * this.currentRecipeToCraft.count;
+		int value = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
+		// Output larger than one stack is handed out in full stacks. For items with quality, each
+		// full stack after the first gets a newly rolled quality.
+		while (num5 > value)
+		{
+			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), value));
+			num5 -= value;
+			if (ItemClass.GetForId(itemValue.type).HasQuality)
+			{
+				Skill skill3 = this.player.Skills.GetSkill(itemValue.type, false);
+				ItemClass forId3 = ItemClass.GetForId(itemValue.type);
+				float num6 = 0f;
+				if (skill3 != null && forId3 != null)
+				{
+					num6 = (float)((skill3.Level - 1) * 6 + (int)(skill3.PercentThisLevel * 6f));
+					skill3.AddExperience(forId3.CraftingSkillExp, true, -1, true);
+				}
+				else
+				{
+					num6 = (float)(this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50));
+				}
+				itemValue.Quality = Mathf.Clamp((int)num6, 1, 600);
+			}
+		}
+		if (num5 > 0)
+		{
+			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), num5));
+		}
+		this.totalLeftToCraft -= num4;
+		if (num4 > 0)
+		{
+			Audio.Manager.BroadcastPlay("UIPopup");
+			this.updateExp(num4);
+			this.uiListCraftableItems.RefreshCraftableItems();
+		}
+		// With more units still to make, the timer restarts for the next unit. Crafting pauses if
+		// bag and belt cannot hold one more batch.
+		if (this.totalLeftToCraft > 0)
+		{
+			if (this.GetModifiedRecipeTime() != 0f)
+			{
+				if (!this.canPlaceItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), this.currentRecipeToCraft.count), true))
+				{
+					this.isCrafting = false;
+				}
+				else
+				{
+					this.currentRecipeTimer = this.GetModifiedRecipeTime();
+				}
+				return;
+			}
+		}
+		if (this.totalLeftToCraft == 0)
+		{
+			this.isCrafting = false;
+			this.currentRecipeTimer = -1f;
+			this.resetCurrentRecipe();
+			this.resetTimers();
+			this.resetOutputCount();
+			this.UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason.None);
+		}
+	}
+
+	/// <summary>
+	/// The first craft of a recipe that was never crafted before unlocks it. That unit gives no
+	/// experience, and the rest give craftExpGain each.
+	/// </summary>
+	protected void updateExp(int craftCount)
+	{
+		if (this.currentRecipeToCraft != null && this.uiListCraftableItems != null)
+		{
+			if (this.isUnlockRecipe)
+			{
+				this.uiListCraftableItems.AddRecipe(this.currentRecipeToCraft);
+				this.uiListCraftableItems.UnlockRecipe(this.currentRecipeToCraft);
+				this.isUnlockRecipe = false;
+				craftCount--;
+			}
+			if (this.isGiveExp && craftCount > 0)
+			{
+				this.player.AddExp(this.currentRecipeToCraft.craftExpGain * craftCount);
+			}
+		}
+	}
+
+	protected void UpdateCraftingCount()
+	{
+		// Units left is how many times the recipe can be taken from a copy of the grid, or 0 when
+		// the grid cannot craft it.
+		this.totalLeftToCraft = ((!new CraftingGrid(this.items, this.col, this.row).CanCraft(this.currentRecipeToCraft)) ? 0 : this.currentRecipeToCraft.RemoveRecipeFromItemStack(ItemStack.Clone(this.items), -1));
+		if (this.totalLeftToCraft <= 0)
+		{
+			this.isCrafting = false;
+			this.resetCurrentRecipe();
+		}
+	}
+
+	protected ulong getTicksPassed()
+	{
+		return GameTimer.Instance.ticks - this.deltaWorldTick;
+	}
+
+	/// <summary>
+	/// Ticks are divided in whole numbers, so only full seconds count. This frame's deltaTime is
+	/// subtracted because Update also applies it.
+	/// </summary>
+	protected float getSecondsPassed()
+	{
+		return (float)(this.getTicksPassed() / 20UL) - Time.deltaTime;
+	}
+
+	protected float getTimeLeft()
+	{
+		if (this.GetModifiedRecipeTime() != 0f)
+		{
+			return this.getSecondsPassed() % this.GetModifiedRecipeTime();
+		}
+		return 0f;
+	}
+
+	protected int getInstantCraftAmount()
+	{
+		if (this.GetModifiedRecipeTime() != 0f)
+		{
+			return (int)(this.getSecondsPassed() / this.GetModifiedRecipeTime());
+		}
+		// With instant crafting the amount is a fixed 64.
+		return 64;
+	}
+
+	protected int getTotalLeftToCraft()
+	{
+		return this.totalLeftToCraft;
+	}
+
+	protected void updateOutputPreview()
+	{
+		if (this.isCrafting)
+		{
+			// Progress fill is the share of the current unit's time already spent. For example,
+			// timer 1 of 4 gives 0.75.
+			this.sprCraftingProgressPercentage.fillAmount = 1f - this.currentRecipeTimer / this.GetModifiedRecipeTime();
+			this.sprCraftingProgress.fillAmount = this.sprCraftingProgressPercentage.fillAmount;
+			return;
+		}
+		this.sprCraftingProgress.fillAmount = 0f;
+		this.sprCraftingProgressPercentage.fillAmount = 0f;
+		this.sprPreviewImage.gameObject.SetActive(false);
+		this.sprCraftingProgress.gameObject.SetActive(false);
+		if (this.uiInvGridCraftedItem != null)
+		{
+			this.uiInvGridCraftedItem.EnableBackground(0, false);
+		}
+	}
+
+	protected void updateTotalTimeLeft()
+	{
+		// Total time left is the full time of the remaining units after this one, plus this unit's
+		// own remaining time.
+		float num = (this.GetModifiedRecipeTime() != 0f) ? (((float)this.getTotalLeftToCraft() - 1f) * this.GetModifiedRecipeTime() + this.currentRecipeTimer) : 0f;
+		num = ((num > 0f) ? num : 0f);
+		int num2 = (int)num / 60;
+		int num3 = (int)num % 60;
+		this.lblTime.text = string.Format("crafting_timer", num2, (num3 >= 10) ? string.Empty : "0", num3);
+	}
+
+	protected void updateOutputCount()
+	{
+		if (this.currentRecipeToCraft != null)
+		{
+			this.lblCount.text = (this.getTotalLeftToCraft() * this.currentRecipeToCraft.count).ToString();
+		}
+	}
+
+	protected void updateOutputStack(int oldStackCount)
+	{
+		if (oldStackCount != this.uiInvGridCraftedItem.GetItemStack()[0].count)
+		{
+			this.uiInvGridCraftedItem.SetContent(new ItemStack[]
+			{
+				this.uiInvGridCraftedItem.GetItemStack()[0]
+			}, true);
+			// The sound plays on every stack change for timed recipes. For instant ones it plays
+			// only once the grid is empty.
+			if ((this.GetModifiedRecipeTime() == 0f && this.IsItemStackEmpty()) || this.GetModifiedRecipeTime() != 0f)
+			{
+				Audio.Manager.BroadcastPlay("UIPopup");
+			}
+		}
+	}
+
+	protected void updateTimersDelta()
+	{
+		if (this.getSecondsPassed() > 0f)
+		{
+			this.currentRecipeTimer -= this.getSecondsPassed();
+			return;
+		}
+		this.currentRecipeTimer -= Time.deltaTime;
+	}
+
+	protected void updateTimersTick()
+	{
+		this.deltaWorldTick = GameTimer.Instance.ticks;
+	}
+
+	/// <summary>
+	/// Each frame takes the larger of the whole seconds shown by world ticks and the frame time off
+	/// the timer. This lets time pass in the world, for example while the panel is closed, count
+	/// toward crafting.
+	/// </summary>
+	protected void Update()
+	{
+		if (!this.checkIsCraftingValid())
+		{
+			return;
+		}
+		if ((float)(this.getTicksPassed() / 20UL) - Time.deltaTime > 0f)
+		{
+			this.currentRecipeTimer -= (float)(this.getTicksPassed() / 20UL) - Time.deltaTime;
+		}
+		else
+		{
+			this.currentRecipeTimer -= Time.deltaTime;
+		}
+		this.deltaWorldTick = GameTimer.Instance.ticks;
+		// When the timer reaches zero, or the recipe is instant, the finished units are handed
+		// out.
+		if (this.currentRecipeToCraft != null && (this.GetModifiedRecipeTime() == 0f || this.currentRecipeTimer <= 0f) && this.isCrafting)
+		{
+			this.setOutputItem();
+		}
+		this.updateTotalTimeLeft();
+		this.updateOutputCount();
+		this.updateOutputPreview();
+	}
+
+	/// <summary>
+	/// Called when crafting starts. Grid items that are not ingredients are sent back to bag or
+	/// belt, and anything that does not fit is dropped on the ground.
+	/// </summary>
+	public void ClearBadItems()
+	{
+		// Scrap recipe: items with no item weight are removed, because they give nothing to scrap.
+		if (this.currentRecipeToCraft != null && this.currentRecipeToCraft.wildcardForgeCategory && !this.IsItemStackEmpty())
+		{
+			for (int i = 0; i < this.items.Length; i++)
+			{
+				if (!this.items[i].IsEmpty() && ItemClass.GetForId(this.items[i].itemValue.type).GetWeight() == 0)
+				{
+					if (this.items[i].IsEmpty())
+					{
+						this.items[i] = ItemStack.Empty.Clone();
+					}
+					else
+					{
+						NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref this.items[i], null, null);
+						if (!this.items[i].IsEmpty())
+						{
+							this.dropItemStackOnGround(this.items[i].Clone());
+							this.items[i].Clear();
+						}
+						else
+						{
+							this.items[i] = ItemStack.Empty.Clone();
+						}
+					}
+				}
+			}
+			this.uiBag.UpdateContent();
+			this.uiQuickAccess.UpdateContent();
+		}
+		else if (this.currentRecipeToCraft != null)
+		{
+			for (int j = 0; j < this.items.Length; j++)
+			{
+				bool flag2 = false;
+				for (int k = 0; k < this.currentRecipeToCraft.ingredients.Count; k++)
+				{
+					ItemStack itemStack = this.currentRecipeToCraft.ingredients[k];
+					if (itemStack.itemValue.type == this.items[j].itemValue.type)
+					{
+						flag2 = true;
+						break;
+					}
+				}
+				if (!flag2)
+				{
+					if (this.items[j].IsEmpty())
+					{
+						this.items[j] = ItemStack.Empty.Clone();
+					}
+					else
+					{
+						NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref this.items[j], null, null);
+						if (!this.items[j].IsEmpty())
+						{
+							this.dropItemStackOnGround(this.items[j].Clone());
+							this.items[j].Clear();
+						}
+						else
+						{
+							this.items[j] = ItemStack.Empty.Clone();
+						}
+					}
+				}
+			}
+			this.uiBag.UpdateContent();
+			this.uiQuickAccess.UpdateContent();
+		}
+		else if (!this.isCrafting && this.breakDownType == NGuiInvGridCrafting.BreakdownType.None)
+		{
+			for (int l = 0; l < this.items.Length; l++)
+			{
+				if (this.items[l].IsEmpty())
+				{
+					this.items[l] = ItemStack.Empty.Clone();
+				}
+				else
+				{
+					NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref this.items[l], null, null);
+					if (!this.items[l].IsEmpty())
+					{
+						this.dropItemStackOnGround(this.items[l].Clone());
+						this.items[l].Clear();
+					}
+					else
+					{
+						this.items[l] = ItemStack.Empty.Clone();
+					}
+				}
+			}
+			this.uiBag.UpdateContent();
+			this.uiQuickAccess.UpdateContent();
+		}
+		else if (this.breakDownType != NGuiInvGridCrafting.BreakdownType.None)
+		{
+			this.putOutputInBagOrQuickAccess();
+			for (int m = 0; m < this.items.Length; m++)
+			{
+				this.items[m].Clear();
+			}
+			this.uiBag.UpdateContent();
+			this.uiQuickAccess.UpdateContent();
+			this.resetCurrentRecipe();
+			this.resetTimers();
+			this.resetOutputCount();
+			this.currentRecipeToCraft = null;
+			this.setRecipeName();
+		}
+		this.SetContent(this.items);
+		this.UpdateContent();
+	}
+
+	/// <summary>
+	/// Matches the grid to a recipe, or else to a repair or scrap job. It then fills the preview,
+	/// count and time labels. Repair is tried before the normal recipe and scrap.
+	/// </summary>
+	public void UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason _reason = NGuiInvGridCrafting.UpdateCraftedItemReason.None)
+	{
+		if (this.uiInvGridCraftedItem == null)
+		{
+			return;
+		}
+		int num = 0;
+		// A running craft, or a recipe just picked from the list, keeps the current recipe instead
+		// of matching the grid again.
+		if (!this.isRecipeFromList && !this.isCrafting)
+		{
+			this.currentRecipeToCraft = CraftingManager.GetCraftableRecipe(new CraftingGrid(ItemStack.Clone(this.items), this.col, this.row), out num);
+		}
+		else
+		{
+			this.isRecipeFromList = false;
+		}
+		this.totalLeftToCraft = 0;
+		float num2 = 0f;
+		float num3 = 0f;
+		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.None)
+		{
+			if (this.repairItemUsingTool())
+			{
+				this.totalLeftToCraft = 1;
+				num2 = (float)this.totalLeftToCraft * this.GetModifiedRecipeTime();
+				this.currentRecipeTimer = this.GetModifiedRecipeTime();
+			}
+			else if (this.currentRecipeToCraft != null)
+			{
+				// Scrap recipes do not go through normal ingredient removal. breakDownItemToScrap
+				// builds their count and time itself.
+				this.totalLeftToCraft = ((!this.currentRecipeToCraft.wildcardForgeCategory) ? this.currentRecipeToCraft.RemoveRecipeFromItemStack(ItemStack.Clone(this.items), -1) : 0);
+				if (this.totalLeftToCraft <= 0 && this.breakDownItemToScrap(ref num3, ref num2))
+				{
+					this.totalLeftToCraft = 1;
+					this.currentRecipeTimer = this.GetModifiedRecipeTime();
+					num2 = this.currentRecipeTimer;
+				}
+				else if (this.totalLeftToCraft > 0)
+				{
+					num2 = (float)this.totalLeftToCraft * this.GetModifiedRecipeTime();
+					if (!this.isCrafting)
+					{
+						this.currentRecipeTimer = this.GetModifiedRecipeTime();
+					}
+				}
+			}
+			else if (this.breakDownItemToScrap(ref num3, ref num2))
+			{
+				this.totalLeftToCraft = 1;
+				this.currentRecipeTimer = this.GetModifiedRecipeTime();
+				num2 = this.currentRecipeTimer;
+			}
+		}
+		if (this.currentRecipeToCraft == null)
+		{
+			this.sprPreviewImage.gameObject.SetActive(false);
+			this.sprCraftingProgressPercentage.fillAmount = 0f;
+			this.currentRecipeTimer = -1f;
+			this.isCrafting = false;
+		}
+		else
+		{
+			if (!this.isCrafting)
+			{
+				this.sprCraftingProgressPercentage.fillAmount = 0f;
+			}
+			this.sprPreviewImage.gameObject.SetActive(true);
+			this.sprCraftingProgress.gameObject.SetActive(true);
+			this.sprPreviewImage.spriteName = this.currentRecipeToCraft.GetIcon();
+			this.sprCraftingProgress.spriteName = this.sprPreviewImage.spriteName;
+			Color iconTint = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).GetIconTint();
+			this.sprPreviewImage.color = new Color(iconTint.r, iconTint.g, iconTint.b, this.sprPreviewImage.color.a);
+			this.sprCraftingProgress.color = new Color(iconTint.r, iconTint.g, iconTint.b, this.sprCraftingProgress.color.a);
+		}
+		// Nothing craftable clears the time and count, even when a recipe preview is shown.
+		if (this.totalLeftToCraft <= 0)
+		{
+			this.sprCraftingProgressPercentage.fillAmount = 0f;
+			this.currentRecipeTimer = 0f;
+			this.totalLeftToCraft = 0;
+			num2 = 0f;
+		}
+		num2 = ((num2 < 0f) ? 0f : num2);
+		if (!this.isCrafting)
+		{
+			this.lblCount.text = ((this.currentRecipeToCraft == null) ? 0 : (this.totalLeftToCraft * this.currentRecipeToCraft.count)).ToString();
+			int num4 = (int)num2 / 60;
+			int num5 = (int)num2 % 60;
+			this.lblTime.text = string.Format("crafting_timer", num4, (num5 >= 10) ? string.Empty : "0", num5);
+		}
+		if (this.currentRecipeToCraft != null)
+		{
+			this.lblOutputName.text = Localization.Get(this.currentRecipeToCraft.GetName(), string.Empty);
+			// A recipe not found in the crafted list is marked so that the next craft unlocks it.
+			if (this.uiListCraftableItems != null && !CraftingManager.AlreadyCraftedList.Contains(this.currentRecipeToCraft.GetName()))
+			{
+				this.isUnlockRecipe = true;
+			}
+			else
+			{
+				this.isUnlockRecipe = false;
+			}
+			if (this.currentRecipeToCraft.craftExpGain > 0)
+			{
+				this.isGiveExp = true;
+			}
+			else
+			{
+				this.isGiveExp = false;
+			}
+		}
+		this.lastRecipeToCraft = this.currentRecipeToCraft;
+		if (this.lastCraftingPreview != this.currentRecipeToCraft)
+		{
+			this.updateGridBackgroundForRecipePreview(this.currentRecipeToCraft);
+		}
+	}
+
+	protected bool isOutputEmpty()
+	{
+		return this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.IsEmpty();
+	}
+
+	/// <summary>
+	/// Picking a different recipe stops any craft in progress and moves the current output into the
+	/// bag before the switch.
+	/// </summary>
+	public void SetSelectedRecipe(Recipe _recipe, bool _isFromList = false)
+	{
+		this.isRecipeFromList = _isFromList;
+		if (_recipe == null)
+		{
+			this.currentRecipeToCraft = null;
+			this.currentRecipeTimer = -1f;
+		}
+		if (this.currentRecipeToCraft != _recipe)
+		{
+			this.currentRecipeToCraft = _recipe;
+			this.lastRecipeToCraft = this.currentRecipeToCraft;
+			this.currentRecipeTimer = this.GetModifiedRecipeTime();
+			this.sprCraftingProgressPercentage.fillAmount = 0f;
+			this.sprCraftingProgress.fillAmount = 0f;
+			this.putOutputInBagOrQuickAccess();
+			this.isCrafting = false;
+		}
+	}
+
+	public void OutlineRecipe(Recipe _recipe)
+	{
+		if (_recipe == null)
+		{
+			return;
+		}
+		this.updateGridBackgroundForRecipePreview(_recipe);
+		this.sprPreviewImage.gameObject.SetActive(true);
+		this.sprCraftingProgress.gameObject.SetActive(true);
+		this.sprPreviewImage.spriteName = _recipe.GetIcon();
+		this.sprCraftingProgress.spriteName = this.sprPreviewImage.spriteName;
+		Color iconTint = ItemClass.GetForId(_recipe.itemValueType).GetIconTint();
+		this.sprPreviewImage.color = new Color(iconTint.r, iconTint.g, iconTint.b, this.sprPreviewImage.color.a);
+		this.sprCraftingProgress.color = new Color(iconTint.r, iconTint.g, iconTint.b, this.sprCraftingProgress.color.a);
+		this.lblOutputName.text = Localization.Get(_recipe.GetName(), string.Empty);
+	}
+
+	public void HightlightCraftedGrid()
+	{
+		this.uiInvGridCraftedItem.EnableBackground(0, true);
+	}
+
+	public void HightlightCraftingGrid()
+	{
+		this.updateGridBackgroundForRecipe(true);
+	}
+
+	/// <summary>
+	/// Returns true when either the bag or the belt can take the stack. It optionally shows the
+	/// "already in inventory" tooltip with the item or block name.
+	/// </summary>
+	public bool canPlaceItemStackInBagOrQuickAccess(ItemStack _itemStack, bool _showMessage = false)
+	{
+		if (!this.player.bag.CanTakeItem(_itemStack) && !this.player.inventory.CanTakeItem(_itemStack))
+		{
+			if (_showMessage)
+			{
+				string text = string.Empty;
+				ItemClass forId = ItemClass.GetForId(_itemStack.itemValue.type);
+				if (forId.IsBlock())
+				{
+					int type = Block.GetBlockValue(forId.GetItemName()).type;
+					text = Block.list[type].GetLocalizedBlockName();
+				}
+				else
+				{
+					text = forId.GetLocalizedItemName();
+				}
+				GameManager.ShowTooltip(this.player, string.Format(Localization.Get("xuiCraftFailAlreadyInInventory", string.Empty), text));
+			}
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Moves every output slot to bag or belt, drops what does not fit, and then raises the removal
+	/// event for slot 0.
+	/// </summary>
+	public void putOutputInBagOrQuickAccess()
+	{
+		ItemStack[] itemStack = this.uiInvGridCraftedItem.GetItemStack();
+		for (int i = 0; i < itemStack.Length; i++)
+		{
+			ItemStack itemStack2 = itemStack[i];
+			if (!itemStack2.IsEmpty())
+			{
+				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref itemStack2, null, null);
+			}
+			if (!itemStack2.IsEmpty())
+			{
+				this.dropItemStackOnGround(itemStack2);
+			}
+			if (!itemStack2.IsEmpty())
+			{
+				this.dropItemStackOnGround(itemStack2);
+			}
+		}
+		this.uiInvGridCraftedItem.SetContent(itemStack, true);
+		this.uiInvGridCraftedItem.UpdateContent();
+		this.uiBag.UpdateContent();
+		this.uiQuickAccess.UpdateContent();
+		this.uiInvGridCraftedItem.OnItemRemoved(0);
+	}
+
+	/// <summary>
+	/// Returns the grid items to bag, then belt, and drops the rest at the player's feet. Items are
+	/// cloned before being added.
+	/// </summary>
+	public void putItemsBackInBagAndQuickAccess()
+	{
+		if (!this.IsItemStackEmpty())
+		{
+			foreach (ItemStack itemStack in this.GetItemStack())
+			{
+				ItemStack itemStack2 = itemStack.Clone();
+				if (!itemStack2.IsEmpty() && !this.player.bag.AddItem(itemStack2) && !this.player.inventory.AddItem(itemStack2))
+				{
+					GameManager.Instance.ItemDropServer(itemStack2, this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), -1, 60f);
+				}
+			}
+			this.ClearItemStack();
+			this.UpdateContent();
+		}
+	}
+
+	/// <summary>
+	/// Anything that does not fit in bag or belt is dropped on the ground.
+	/// </summary>
+	protected void putItemStackInBagOrQuickAccess(ItemStack item)
+	{
+		if (!item.IsEmpty())
+		{
+			NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref item, null, null);
+		}
+		if (!item.IsEmpty())
+		{
+			this.dropItemStackOnGround(item);
+		}
+		this.uiBag.UpdateContent();
+		this.uiQuickAccess.UpdateContent();
+	}
+
+	protected void updateGridBackgroundForRecipe(bool _bForgeHightlightAll)
+	{
+	}
+
+	protected void updateGridBackgroundForRecipePreview(Recipe _recipeToPreview)
+	{
+	}
+
+	public bool PlayerHasIngredient(int _itemType)
+	{
+		foreach (ItemStack itemStack in this.uiBag.GetItemStack())
+		{
+			if (itemStack.itemValue.type == _itemType)
+			{
+				return true;
+			}
+		}
+		foreach (ItemStack itemStack2 in this.uiQuickAccess.GetItemStack())
+		{
+			if (itemStack2.itemValue.type == _itemType)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public bool IsOutputItemPlacedByUser()
+	{
+		return !(this.uiInvGridCraftedItem == null) && this.uiInvGridCraftedItem.IsItemPlacedByUser();
+	}
+
+	/// <summary>
+	/// When the user takes out an item they placed for breakdown, the preview grid is cleared,
+	/// because those parts were never really there.
+	/// </summary>
+	public void OnOutputItemRemoved(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
+	{
+		if (_invGrid == this.uiInvGridCraftedItem)
+		{
+			Audio.Manager.BroadcastPlay("ui_craft_100percent");
+			if (this.uiInvGridCraftedItem.IsItemPlacedByUser())
+			{
+				for (int i = 0; i < this.items.Length; i++)
+				{
+					this.items[i] = ItemStack.Empty.Clone();
+				}
+				this.SetContent(this.items, true);
+				this.currentRecipeToCraft = null;
+				this.resetCurrentRecipe();
+				this.resetTimers();
+				this.resetOutputCount();
+				this.setRecipeName();
+			}
+			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
+			if (this.uiInvGridCraftedItem.IsItemPlacedByUser())
+			{
+				this.ClearItemStack();
+			}
+		}
+	}
+
+	/// <summary>
+	/// A placed weapon splits into its parts and attachments. Any other item with a scrap recipe
+	/// gets that recipe's ingredients laid into the grid as a preview. The mode becomes Recipe even
+	/// when no scrap recipe exists.
+	/// </summary>
+	public void OnOutputItemAdded(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
+	{
+		if (_invGrid == this.uiInvGridCraftedItem)
+		{
+			Recipe firstWeaponPartRecipe = CraftingManager.GetFirstWeaponPartRecipe(_itemStack.itemValue);
+			if (this.breakDownPartBasedItem(firstWeaponPartRecipe))
+			{
+				Audio.Manager.BroadcastPlay("UIComponentCollapse");
+				this.OutlineRecipe(firstWeaponPartRecipe);
+				this.breakDownType = NGuiInvGridCrafting.BreakdownType.Part;
+				return;
+			}
+			firstWeaponPartRecipe = CraftingManager.GetFirstScrapableRecipe(_itemStack.itemValue);
+			if (firstWeaponPartRecipe != null)
+			{
+				this.OutlineRecipe(firstWeaponPartRecipe);
+				new CraftingGrid(this.items, this.col, this.row).Add(firstWeaponPartRecipe, _itemStack.count);
+				this.SetContent(this.items);
+				Audio.Manager.BroadcastPlay("UIComponentCollapse");
+			}
+			this.breakDownType = NGuiInvGridCrafting.BreakdownType.Recipe;
+		}
+	}
+
+	/// <summary>
+	/// Turns grid items into a made-up recipe that gives the forge item. Each item yields
+	/// count*itemWeight/outputWeight. For example, 10 items of weight 2 into output weight 5 gives
+	/// 4. Each yielded unit costs 20% of the recipe time. A single weightless item cancels the
+	/// whole breakdown.
+	/// </summary>
+	protected bool breakDownItemToScrap(ref float leftToCraft, ref float totalTimeLeft)
+	{
+		if (this.currentRecipeToCraft == null || !this.currentRecipeToCraft.wildcardForgeCategory)
+		{
+			return false;
+		}
+		ItemValue itemValue = new ItemValue(this.currentRecipeToCraft.itemValueType, false);
+		float num = this.GetModifiedRecipeTime() * 0.2f;
+		bool flag = false;
+		this.currentRecipeToCraft = this.createRecipeStub(0, false, string.Empty, 0, false);
+		this.currentRecipeToCraft.itemValueType = itemValue.type;
+		for (int num2 = 0; num2 < this.items.Length; num2++)
+		{
+			if (!this.items[num2].IsEmpty())
+			{
+				if (ItemClass.GetForId(this.items[num2].itemValue.type).GetWeight() != 0)
+				{
+					leftToCraft += (float)this.items[num2].count * ((float)ItemClass.GetForId(this.items[num2].itemValue.type).GetWeight() / (float)ItemClass.GetForId(itemValue.type).GetWeight());
+					this.currentRecipeToCraft.AddIngredient(this.items[num2].itemValue.Clone(), this.items[num2].count);
+				}
+				else if (Block.list[this.items[num2].itemValue.ToBlockValue().type].GetWeight() > 0)
+				{
+					leftToCraft += (float)this.items[num2].count * ((float)Block.list[this.items[num2].itemValue.ToBlockValue().type].GetWeight() / (float)ItemClass.GetForId(itemValue.type).GetWeight());
+					this.currentRecipeToCraft.AddIngredient(this.items[num2].itemValue.Clone(), this.items[num2].count);
+				}
+				else
+				{
+					flag = true;
+				}
+			}
+		}
+		if (!flag)
+		{
+			totalTimeLeft += (int)leftToCraft * num;
+			// The yield is cut down to a whole number here, so a fractional remainder is lost.
+			this.currentRecipeToCraft.count = (int)leftToCraft;
+			this.currentRecipeToCraft.craftingTime = (int)totalTimeLeft;
+			return true;
+		}
+		this.currentRecipeToCraft = null;
+		return false;
+	}
+
+	/// <summary>
+	/// Moves loaded ammo out of the weapon. A single-magazine weapon gives back one magazine only
+	/// when it is full, and other weapons give back the round count. Parts and attachments are then
+	/// copied into the grid from slot 0 on.
+	/// </summary>
+	protected bool breakDownPartBasedItem(Recipe baseItemRecipe)
+	{
+		if (baseItemRecipe == null || !ItemClass.list[baseItemRecipe.itemValueType].HasParts)
+		{
+			return false;
+		}
+		ItemValue itemValue = this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.Clone();
+		this.uiInvGridCraftedItem.ClearItemStack();
+		// Meta holds the rounds loaded. It is zeroed so the weapon left in the output slot is
+		// empty.
+		int meta = itemValue.Meta;
+		itemValue.Meta = 0;
+		ItemValue itemValue2 = ItemClass.GetItem((ItemClass.list[itemValue.type].Actions[0] as ItemActionAttack).MagazineItemNames[(int)itemValue.SelectedAmmoTypeIndex], false).Clone();
+		ItemStack itemStack = new ItemStack(itemValue2, meta);
+		ItemActionRanged itemActionRanged = ItemClass.list[itemValue.type].Actions[0] as ItemActionRanged;
+		if (itemActionRanged.IsSingleMagazineUsage() && meta == itemActionRanged.BulletsPerMagazine)
+		{
+			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue2, 1));
+		}
+		else if (!itemActionRanged.IsSingleMagazineUsage())
+		{
+			this.putItemStackInBagOrQuickAccess(itemStack);
+		}
+		this.uiInvGridCraftedItem.SetContent(new ItemStack[]
+		{
+			new ItemStack(itemValue, 1)
+		});
+		this.uiInvGridCraftedItem.UpdateContent();
+		int num = 0;
+		for (int i = 0; i < itemValue.Parts.Length; i++)
+		{
+			if (itemValue.Parts[i] != null)
+			{
+				this.items[num] = new ItemStack(itemValue.Parts[i].Clone(), 1);
+				num++;
+			}
+		}
+		for (int j = 0; j < itemValue.Attachments.Length; j++)
+		{
+			if (itemValue.Attachments[j] != null)
+			{
+				this.items[num] = new ItemStack(itemValue.Attachments[j].Clone(), 1);
+				num++;
+			}
+		}
+		this.SetContent(this.items);
+		return true;
+	}
+
+	/// <summary>
+	/// Repair needs a worn item (UseTimes not 0) that has repair tools, plus one of those tools in
+	/// the grid. Each tool unit restores RepairAmount and adds RepairTime. Units keep being used
+	/// only while the wear is not yet covered.
+	/// </summary>
+	protected bool repairItemUsingTool()
+	{
+		this.repairedItem = ItemValue.None.Clone();
+		bool flag = false;
+		bool flag2 = false;
+		int num = 0;
+		for (int i = 0; i < this.items.Length; i++)
+		{
+			ItemStack itemStack = this.items[i];
+			if (!itemStack.IsEmpty() && ItemClass.GetForId(itemStack.itemValue.type).RepairTools != null && ItemClass.GetForId(itemStack.itemValue.type).RepairTools.Length > 0 && itemStack.itemValue.UseTimes != 0)
+			{
+				this.repairedItem = itemStack.itemValue.Clone();
+				flag = true;
+				break;
+			}
+		}
+		if (!flag)
+		{
+			return false;
+		}
+		int j = 0;
+		while (j < ItemClass.GetForId(this.repairedItem.type).RepairTools.Length)
+		{
+			for (int k = 0; k < this.items.Length; k++)
+			{
+				ItemStack itemStack2 = this.items[k].Clone();
+				if (!itemStack2.IsEmpty() && ItemClass.GetForId(this.repairedItem.type).RepairTools[j].Equals(ItemClass.GetForId(itemStack2.itemValue.type).Name))
+				{
+					flag2 = true;
+					break;
+				}
+			}
+			j++;
+		}
+		if (!flag2)
+		{
+			this.repairedItem = ItemValue.None.Clone();
+			return false;
+		}
+		this.currentRecipeToCraft = this.createRepairRecipeStub();
+		int num2 = (int)this.repairedItem.UseTimes;
+		int num3 = 0;
+		// For items with parts, the wear to cover is that of the most worn part.
+		if (ItemClass.list[this.repairedItem.type].HasParts)
+		{
+			for (int l = 0; l < this.repairedItem.Parts.Length; l++)
+			{
+				if (this.repairedItem.Parts[l] != null && num3 < this.repairedItem.Parts[l].UseTimes)
+				{
+					num3 = (int)this.repairedItem.Parts[l].UseTimes;
+				}
+			}
+			num2 = num3;
+		}
+		for (int m = 0; m < this.items.Length; m++)
+		{
+			if (!this.items[m].IsEmpty())
+			{
+				ItemStack itemStack3 = this.items[m];
+				if (itemStack3.itemValue.type == this.repairedItem.type)
+				{
+					this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), this.items[m].count);
+				}
+				else if (ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount != null && ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount.Value > 0)
+				{
+					for (int n = 0; n < ItemClass.GetForId(this.repairedItem.type).RepairTools.Length; n++)
+					{
+						if (ItemClass.GetItem(ItemClass.GetForId(this.repairedItem.type).RepairTools[n].Value, false).type == itemStack3.itemValue.type)
+						{
+							int num4 = 0;
+							for (int num5 = 0; num5 < itemStack3.count; num5++)
+							{
+								// Units after the wear is covered are neither counted nor used.
+								// For example, wear 250 with amount 100 uses 3 units.
+								if (num2 > num)
+								{
+									num += ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount.Value;
+									this.currentRecipeToCraft.craftingTime += ItemClass.GetForId(itemStack3.itemValue.type).RepairTime.Value;
+									num4++;
+								}
+							}
+							this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), num4);
+						}
+					}
+				}
+			}
+		}
+		if (!this.repairedItem.Equals(ItemValue.None))
+		{
+			this.currentRecipeToCraft.itemValueType = this.repairedItem.type;
+			this.currentRecipeToCraft.craftExpGain = 1;
+			if (ItemClass.list[this.repairedItem.type].HasParts)
+			{
+				for (int num6 = 0; num6 < this.repairedItem.Parts.Length; num6++)
+				{
+					if (this.repairedItem.Parts[num6] != null && this.repairedItem.Parts[num6].UseTimes > 0f)
+					{
+						// The amount restored is taken off every worn part and clamped to
+						// 0..MaxUseTimes.
+						this.repairedItem.Parts[num6].UseTimes = Mathf.Clamp(this.repairedItem.Parts[num6].UseTimes - num, 0f, this.repairedItem.Parts[num6].MaxUseTimes);
+					}
+				}
+			}
+			else
+			{
+				this.repairedItem.UseTimes = Mathf.Clamp(this.repairedItem.UseTimes - num, 0f, this.repairedItem.MaxUseTimes);
+			}
+			return true;
+		}
+		this.repairedItem = ItemValue.None.Clone();
+		this.currentRecipeToCraft = null;
+		return false;
+	}
+
+	public override bool IsDropEnabled()
+	{
+		// No drops are accepted into the grid while it shows a scrap recipe preview.
+		return base.IsDropEnabled() && (this.uiInvGridCraftedItem == null || this.breakDownType != NGuiInvGridCrafting.BreakdownType.Recipe);
+	}
+
+	protected void dropItemStackOnGround(ItemStack _itemStack)
+	{
+		this.gameManager.ItemDropServer(_itemStack.Clone(), this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), this.player.belongsPlayerId, 60f);
+		Audio.Manager.BroadcastPlay("basket");
+		_itemStack.Clear();
+	}
+
+	public void NGuiButtonOnClick(Transform _t)
+	{
+		if (_t.Equals(this.btnCraft) && Time.realtimeSinceStartup > this.lastSpacebarTime)
+		{
+			this.StartCrafting();
+			this.lastSpacebarTime = Time.realtimeSinceStartup + 0.1f;
+		}
+	}
+
+	public bool IsCrafting()
+	{
+		return this.isCrafting;
+	}
+
+	/// <summary>
+	/// Instant crafting checks space in advance. Bag slots, then the 7 belt slots, take the total
+	/// output: matching stacks up to the stack size, and empty slots a full stack each. Timed
+	/// crafting checks room for just one batch.
+	/// </summary>
+	public void StartCrafting()
+	{
+		if (this.currentRecipeToCraft != null && !this.isCrafting)
+		{
+			if (this.GetModifiedRecipeTime() == 0f)
+			{
+				int num = this.totalLeftToCraft * this.currentRecipeToCraft.count;
+				int value = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
+				ItemStack[] slots = this.player.bag.GetSlots();
+				for (int i = 0; i < slots.Length; i++)
+				{
+					if (slots[i] != null && !slots[i].IsEmpty() && slots[i].CanStackWith(new ItemStack(new ItemValue(this.currentRecipeToCraft.itemValueType, false), 1)))
+					{
+						int num2 = value - slots[i].count;
+						num -= ((num >= num2) ? num2 : num);
+					}
+					else if (slots[i] == null || slots[i].IsEmpty())
+					{
+						num -= ((num <= value) ? num : value);
+					}
+					if (num == 0)
+					{
+						break;
+					}
+				}
+				if (num > 0)
+				{
+					for (int j = 0; j < 7; j++)
+					{
+						ItemStack item = this.player.inventory.GetItem(j);
+						if (item != null && !item.IsEmpty() && item.CanStackWith(new ItemStack(new ItemValue(this.currentRecipeToCraft.itemValueType, false), 1)))
+						{
+							int num3 = value - item.count;
+							num -= ((num >= num3) ? num3 : num);
+						}
+						else if (item == null || item.IsEmpty())
+						{
+							num -= ((num <= value) ? num : value);
+						}
+						if (num == 0)
+						{
+							break;
+						}
+					}
+				}
+				if (num > 0)
+				{
+					GameManager.ShowTooltip(this.player, string.Format(Localization.Get("xuiCraftFailAlreadyInInventory", string.Empty), ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Name));
+					this.isCrafting = false;
+					return;
+				}
+			}
+			else if (!this.canPlaceItemStackInBagOrQuickAccess(new ItemStack(new ItemValue(this.currentRecipeToCraft.itemValueType, false), this.currentRecipeToCraft.count), true))
+			{
+				this.isCrafting = false;
+				return;
+			}
+			this.OutlineRecipe(this.currentRecipeToCraft);
+			this.ClearBadItems();
+			if (!this.isCrafting)
+			{
+				Audio.Manager.BroadcastPlay("ui_craft_confirm");
+			}
+			this.isCrafting = true;
+			// The tick base is set to now, so time before the start is not counted.
+			this.deltaWorldTick = GameTimer.Instance.ticks;
+		}
+	}
+
+	public void ClearCraftingGridRecipe()
+	{
+		this.ClearItemStack();
+		this.SetSelectedRecipe(null, false);
+		this.updateGridBackgroundForRecipe(false);
+		if (!this.uiInvGridCraftedItem.IsItemStackEmpty())
+		{
+			this.putOutputInBagOrQuickAccess();
+		}
+	}
+
+	protected Recipe createRepairRecipeStub()
+	{
+		return this.createRecipeStub(1, false, string.Empty, 0, false);
+	}
+
+	protected Recipe createRecipeStub(int _count, bool _forgeCategory, string _craftingArea, int _craftingToolType, bool _scrappable)
+	{
+		return new Recipe
+		{
+			scrapable = _scrappable,
+			count = _count,
+			wildcardForgeCategory = _forgeCategory,
+			craftingArea = _craftingArea,
+			craftingToolType = _craftingToolType
+		};
+	}
+
+	public void OnInvGridItemRemoved(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
+	{
+		this.OnOutputItemRemoved(_invGrid, _idx, _itemStack);
+	}
+
+	public void OnInvGridItemAdded(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack)
+	{
+		this.OnOutputItemAdded(_invGrid, _idx, _itemStack);
+	}
+
+	public override bool CanSplitStack()
+	{
+		return this.breakDownType == NGuiInvGridCrafting.BreakdownType.None;
+	}
+
+	public NGuiInvGridCrafting.BreakdownType ItemBreakDownType
+	{
+		get
+		{
+			return this.breakDownType;
+		}
+	}
+
+	/// <summary>
+	/// Saves both the last tick counted and the current tick. The gap between them can then be
+	/// restored against a different clock.
+	/// </summary>
+	public CraftingData GetCraftingData()
+	{
+		return new CraftingData
+		{
+			items = this.items,
+			outputItems = this.uiInvGridCraftedItem.GetItemStack(),
+			currentRecipeToCraft = this.currentRecipeToCraft,
+			currentRecipeTimer = this.currentRecipeTimer,
+			totalLeftToCraft = this.totalLeftToCraft,
+			lastWorldTick = this.deltaWorldTick,
+			savedWorldTick = GameTimer.Instance.ticks,
+			isCrafting = this.isCrafting,
+			lastRecipeToCraft = this.lastRecipeToCraft,
+			repairedItem = this.repairedItem,
+			breakDownType = this.breakDownType,
+			isItemPlacedByUser = this.uiInvGridCraftedItem.IsItemPlacedByUser()
+		};
+	}
+
+	public void SetCraftingData(CraftingData _cd)
+	{
+		this.items = _cd.items;
+		this.uiInvGridCraftedItem.SetContentNoUiUpdate(_cd.outputItems);
+		this.currentRecipeToCraft = _cd.currentRecipeToCraft;
+		this.currentRecipeTimer = _cd.currentRecipeTimer;
+		this.totalLeftToCraft = _cd.totalLeftToCraft;
+		// Sets the tick base back by the same number of ticks as when saved. Crafting time still
+		// owed is kept, and ticks that passed while nothing was loaded are not counted.
+		this.deltaWorldTick = GameTimer.Instance.ticks - (_cd.savedWorldTick - _cd.lastWorldTick);
+		this.isCrafting = _cd.isCrafting;
+		this.lastRecipeToCraft = _cd.lastRecipeToCraft;
+		this.repairedItem = _cd.repairedItem;
+		this.breakDownType = _cd.breakDownType;
+		this.uiInvGridCraftedItem.SetIsItemPlacedByUser(_cd.isItemPlacedByUser);
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no members of its own and acts as a plain XUiController.
+/// </summary>
+public class XUiC_LSystemRandomEntry : XUiController
+{
+}
