@@ -356,7 +356,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			// Resets the timer label to 0:00. The "crafting_timer" format takes minutes, a
 			// zero-pad string and seconds.
-			this.lblTime.text = string.Format("crafting_timer", 0, 0, 0);
+			this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), 0, 0, 0);
 			this.currentRecipeTimer = -1f;
 			this.totalLeftToCraft = 0;
 		}
@@ -712,7 +712,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		num = ((num > 0f) ? num : 0f);
 		int num2 = (int)num / 60;
 		int num3 = (int)num % 60;
-		this.lblTime.text = string.Format("crafting_timer", num2, (num3 >= 10) ? string.Empty : "0", num3);
+		this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), num2, (num3 >= 10) ? string.Empty : "0", num3);
 	}
 
 	protected void updateOutputCount()
@@ -997,7 +997,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			this.lblCount.text = ((this.currentRecipeToCraft == null) ? 0 : (this.totalLeftToCraft * this.currentRecipeToCraft.count)).ToString();
 			int num4 = (int)num2 / 60;
 			int num5 = (int)num2 % 60;
-			this.lblTime.text = string.Format("crafting_timer", num4, (num5 >= 10) ? string.Empty : "0", num5);
+			this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), num4, (num5 >= 10) ? string.Empty : "0", num5);
 		}
 		if (this.currentRecipeToCraft != null)
 		{

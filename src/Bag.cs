@@ -1,0 +1,6 @@
+public class Bag : Inventory
+{
+	public Bag(int _size) : base(_size)
+	{
+	}
+}

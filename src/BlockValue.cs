@@ -1,0 +1,4 @@
+public struct BlockValue
+{
+	public int type;
+}

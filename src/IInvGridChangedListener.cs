@@ -1,0 +1,6 @@
+public interface IInvGridChangedListener
+{
+	void OnInvGridItemAdded(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack);
+
+	void OnInvGridItemRemoved(NGuiInvGrid _invGrid, int _idx, ItemStack _itemStack);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface INGuiButtonOnClick
+{
+	void NGuiButtonOnClick(Transform _t);
+}

@@ -1,0 +1,6 @@
+public class LocalPlayerUI
+{
+	public EntityPlayerLocal entityPlayer;
+
+	public GUIWindowManager windowManager = new GUIWindowManager();
+}

@@ -1,0 +1,3 @@
+public class XUiC_QuestDescriptionWindow : XUiC_QuestEntryWindow
+{
+}

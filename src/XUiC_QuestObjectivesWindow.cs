@@ -1,0 +1,3 @@
+public class XUiC_QuestObjectivesWindow : XUiC_QuestEntryWindow
+{
+}

@@ -1,0 +1,3 @@
+public class XUiC_QuestRewardsWindow : XUiC_QuestEntryWindow
+{
+}
