@@ -325,7 +325,10 @@ public class Host
 		string selected = (_controller is XUiC_WindowSelector) ? " selected " + ((XUiC_WindowSelector)_controller).Selected : string.Empty;
 		string quest = (_controller is XUiC_QuestEntryWindow && ((XUiC_QuestEntryWindow)_controller).Quest != null) ? " quest " + ((XUiC_QuestEntryWindow)_controller).Quest.ID : string.Empty;
 		Vector3 position = _controller.ViewComponent.uiTransform.localPosition;
-		Console.WriteLine(string.Format("  {0} at ({1}, {2}){3}{4}{5}{6}{7}", _controller.ViewComponent.id, position.x, position.y, shown, text, selected, quest, (bindings.Length > 0) ? " {" + bindings + "}" : string.Empty));
+		if (_controller.GetType() != typeof(XUiController) || shown.Length + bindings.Length > 0)
+		{
+			Console.WriteLine(string.Format("  {0} at ({1}, {2}){3}{4}{5}{6}{7}", _controller.ViewComponent.id, position.x, position.y, shown, text, selected, quest, (bindings.Length > 0) ? " {" + bindings + "}" : string.Empty));
+		}
 		foreach (XUiController child in _controller.Children)
 		{
 			this.printController(child);

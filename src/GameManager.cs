@@ -19,6 +19,7 @@ public class GameManager : MonoBehaviour
 	protected void Awake()
 	{
 		GameManager.Instance = this;
+		this.worldTime = GameTimer.Instance.ticks / 20.0;
 		if (!GameManager.configLoaded)
 		{
 			GameManager.configLoaded = true;
