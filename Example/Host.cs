@@ -133,9 +133,9 @@ public class Host
 		{
 			this.command(words);
 		}
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is NullReferenceException || e is KeyNotFoundException)
+		catch (Exception e)
 		{
-			Console.WriteLine("Bad line: " + _line);
+			Console.WriteLine("Bad line: " + _line + " (" + e.Message + ")");
 		}
 		this.Frames(1);
 	}

@@ -21,8 +21,7 @@ public static class CraftingManager
 				craftingTime = (float?)e.Attribute("craftTime") ?? 0f,
 				craftExpGain = (int?)e.Attribute("craftExpGain") ?? 0,
 				wildcardForgeCategory = (bool?)e.Attribute("wildcardForgeCategory") ?? false,
-				scrapable = (bool?)e.Attribute("scrapable") ?? false,
-				craftingArea = (string)e.Attribute("craftArea") ?? string.Empty
+				scrapable = (bool?)e.Attribute("scrapable") ?? false
 			};
 			foreach (XElement ingredient in e.Elements("ingredient"))
 			{

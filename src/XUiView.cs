@@ -60,8 +60,6 @@ public class XUiView
 	{
 		switch (attribute)
 		{
-		case "name":
-			return true;
 		case "pos":
 			this.position = Utils.ParseVector2(value);
 			return true;

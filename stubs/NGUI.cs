@@ -1,6 +1,5 @@
 // Stand-in for the NGUI library: the widgets and layouts that the game's code calls, written for this
 // project because the library cannot be had here.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
