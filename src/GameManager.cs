@@ -23,15 +23,15 @@ public class GameManager : MonoBehaviour
 		if (!GameManager.configLoaded)
 		{
 			GameManager.configLoaded = true;
-			Localization.Load(File.ReadAllLines(GameManager.configPath("Localization.txt")));
-			Block.Load(XDocument.Load(GameManager.configPath("blocks.xml")).Root);
-			ItemClass.Load(XDocument.Load(GameManager.configPath("items.xml")).Root);
-			CraftingManager.Load(XDocument.Load(GameManager.configPath("recipes.xml")).Root);
-			QuestClass.Load(XDocument.Load(GameManager.configPath("quests.xml")).Root);
+			Localization.Load(File.ReadAllLines(GameManager.ConfigPath("Localization.txt")));
+			Block.Load(XDocument.Load(GameManager.ConfigPath("blocks.xml")).Root);
+			ItemClass.Load(XDocument.Load(GameManager.ConfigPath("items.xml")).Root);
+			CraftingManager.Load(XDocument.Load(GameManager.ConfigPath("recipes.xml")).Root);
+			QuestClass.Load(XDocument.Load(GameManager.ConfigPath("quests.xml")).Root);
 		}
 	}
 
-	private static string configPath(string _file)
+	public static string ConfigPath(string _file)
 	{
 		return Path.Combine(AppContext.BaseDirectory, "Data", "Config", _file);
 	}

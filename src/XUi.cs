@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml.Linq;
 using UnityEngine;
 
@@ -20,7 +19,7 @@ public class XUi : MonoBehaviour
 	protected void Awake()
 	{
 		this.playerUI.entityPlayer = GameManager.Instance.World.player;
-		this.LoadWindows(XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Data", "Config", "XUi.xml")).Root);
+		this.LoadWindows(XDocument.Load(GameManager.ConfigPath("XUi.xml")).Root);
 	}
 
 	public void LoadWindows(XElement _root)
