@@ -32,7 +32,10 @@ public class XUiTests : HostTest
 		Assert.True(tracker.IsDirty);
 		this.Run("health 0");
 		Assert.Equal("False", this.binding("questTracker", "questIsActive"));
-		Assert.False(tracker.GetChildById("questContent").ViewComponent.IsVisible);
+		Assert.False(tracker.ViewComponent.IsVisible);
+		this.Run("health 50");
+		Assert.Equal("True", this.binding("questTracker", "questIsActive"));
+		Assert.True(tracker.ViewComponent.IsVisible);
 	}
 
 	[Fact]
