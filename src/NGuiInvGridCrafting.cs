@@ -254,6 +254,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			this.UpdateContent();
 			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
 		}
+		this.UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason.None);
 	}
 
 	public override void OnItemRemoved(int _idx)
@@ -1283,7 +1284,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			return false;
 		}
 		ItemValue itemValue = new ItemValue(this.currentRecipeToCraft.itemValueType, false);
-		float num = this.GetModifiedRecipeTime() * 0.2f;
+		float num = this.currentRecipeToCraft.craftingTime * 0.2f;
 		bool flag = false;
 		this.currentRecipeToCraft = this.createRecipeStub(0, false, string.Empty, 0, false);
 		this.currentRecipeToCraft.itemValueType = itemValue.type;

@@ -17,6 +17,11 @@ public class CraftingPanelTests : HostTest
 		Assert.Equal("plank x8", Items(this.host.bag));
 		Assert.Equal(string.Empty, Items(this.host.crafting));
 		Assert.Contains("Sound: UIPopup", this.output.ToString());
+		// A count change recounts the units: three wood make one, and one wood is left.
+		this.Run("drop grid 0 wood 6", "take grid 0 3");
+		Assert.Equal("4", this.Label(this.host.crafting.lblCountValue));
+		this.Run("click", "wait 18.2");
+		Assert.Equal("wood x1", Items(this.host.crafting));
 	}
 
 	[Fact]
@@ -72,9 +77,14 @@ public class CraftingPanelTests : HostTest
 	{
 		this.Run("drop grid 0 ironPipe 2", "drop grid 1 ironFrame 2");
 		Assert.Equal("16", this.Label(this.host.crafting.lblCountValue));
+		Assert.Equal("0:16", this.Label(this.host.crafting.lblTimeValue));
 		this.Run("click", "wait 16.5");
 		Assert.Equal("scrapIron x16", Items(this.host.bag));
 		Assert.Equal(string.Empty, Items(this.host.crafting));
+		// Half time halves the scrap time once, as for any recipe.
+		this.Start(2);
+		this.Run("drop grid 0 ironPipe 2", "drop grid 1 ironFrame 2");
+		Assert.Equal("0:08", this.Label(this.host.crafting.lblTimeValue));
 	}
 
 	[Fact]
