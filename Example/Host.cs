@@ -151,9 +151,9 @@ public class Host
 		case "take":
 			ItemStack taken = this.grids[_words[1]].OnPickup(int.Parse(_words[2]), (_words.Length > 3) ? int.Parse(_words[3]) : int.MaxValue);
 			Console.WriteLine("Took " + Host.describe(taken) + " into the bag");
-			if (!taken.IsEmpty())
+			if (!taken.IsEmpty() && !this.player.bag.AddItem(taken))
 			{
-				this.player.bag.AddItem(taken);
+				this.gameManager.ItemDropServer(taken, this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), this.player.belongsPlayerId, 60f);
 			}
 			break;
 		case "click":

@@ -60,6 +60,9 @@ public class CraftingPanelTests : HostTest
 		Assert.Equal(50, this.host.bag.GetItemStack()[7].count);
 		Assert.Equal(50, this.host.belt.GetItemStack()[7].count);
 		Assert.Equal(100, this.host.gameManager.World.droppedItems.Sum(d => d.Value.count));
+		// What is picked up with the bag full lands on the ground too.
+		this.Run("take belt 0");
+		Assert.Equal("stoneAxe x1", Host.describe(this.host.gameManager.World.droppedItems.Last().Value));
 	}
 
 	[Fact]
