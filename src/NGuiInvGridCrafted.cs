@@ -15,6 +15,15 @@ public class NGuiInvGridCrafted : NGuiInvGrid
 		this.isItemPlacedByUser = _placed;
 	}
 
+	/// <summary>
+	/// An item is placed only while the crafting grid is empty: its breakdown is laid into the grid
+	/// from slot 0 on.
+	/// </summary>
+	public override bool IsDropEnabled()
+	{
+		return base.IsDropEnabled() && NGuiInvGridCrafting.Instance.IsItemStackEmpty();
+	}
+
 	public override void OnItemAdded(int _idx, ItemStack _itemStack)
 	{
 		this.isItemPlacedByUser = true;

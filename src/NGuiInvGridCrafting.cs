@@ -249,6 +249,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Recipe)
 		{
 			this.uiInvGridCraftedItem.GetItemStack()[0] = ItemStack.Empty.Clone();
+			this.uiInvGridCraftedItem.SetIsItemPlacedByUser(false);
 			this.uiInvGridCraftedItem.UpdateContent();
 			this.items[_idx].count = _count;
 			this.UpdateContent();
@@ -263,6 +264,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Part)
 		{
 			this.uiInvGridCraftedItem.ClearItemStack();
+			this.uiInvGridCraftedItem.SetIsItemPlacedByUser(false);
 			this.uiInvGridCraftedItem.UpdateContent();
 			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
 		}
@@ -289,6 +291,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.Part)
 		{
 			this.uiInvGridCraftedItem.ClearItemStack();
+			this.uiInvGridCraftedItem.SetIsItemPlacedByUser(false);
 			this.uiInvGridCraftedItem.UpdateContent();
 			this.breakDownType = NGuiInvGridCrafting.BreakdownType.None;
 		}

@@ -118,6 +118,10 @@ public class CraftingPanelTests : HostTest
 		Assert.Equal("pistolGrip x1", Items(this.host.crafting));
 		Assert.Equal(string.Empty, Items(this.host.output));
 		Assert.Equal(NGuiInvGridCrafting.BreakdownType.None, this.host.crafting.ItemBreakDownType);
+		// A recipe picked then leaves the part in the grid, and while it is there no weapon is placed.
+		this.Run("recipe stoneAxe", "drop output 0 pistol");
+		Assert.Equal("pistolGrip x1", Items(this.host.crafting));
+		Assert.Equal(string.Empty, Items(this.host.output));
 	}
 
 	[Fact]
