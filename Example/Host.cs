@@ -151,7 +151,7 @@ public class Host
 		case "take":
 			ItemStack taken = this.grids[_words[1]].OnPickup(int.Parse(_words[2]), (_words.Length > 3) ? int.Parse(_words[3]) : int.MaxValue);
 			Console.WriteLine("Took " + Host.describe(taken) + " into the bag");
-			if (!taken.IsEmpty() && !this.player.bag.AddItem(taken))
+			if (!taken.IsEmpty() && !Inventory.AddItem(this.bag.GetItemStack(), taken))
 			{
 				this.gameManager.ItemDropServer(taken, this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), this.player.belongsPlayerId, 60f);
 			}

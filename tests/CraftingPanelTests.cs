@@ -187,6 +187,8 @@ public class CraftingPanelTests : HostTest
 		this.Run("drop grid 0 wood 4", "newworld");
 		Assert.Null(this.host.crafting.GetCraftableRecipe());
 		Assert.Equal(string.Empty, this.Label(this.host.crafting.lblOutput));
+		this.Run("take grid 0");
+		Assert.Equal("wood x4", Items(this.host.bag));
 	}
 
 	[Fact]
