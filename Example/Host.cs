@@ -76,7 +76,7 @@ public class Host
 
 	public EntityPlayerLocal player
 	{
-		get { return this.gameManager.World.player; }
+		get { return this.xui.playerUI.entityPlayer; }
 	}
 
 	private GameObject root(string _name)

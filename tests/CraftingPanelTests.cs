@@ -189,6 +189,8 @@ public class CraftingPanelTests : HostTest
 		Assert.Equal(string.Empty, this.Label(this.host.crafting.lblOutput));
 		this.Run("take grid 0");
 		Assert.Equal("wood x4", Items(this.host.bag));
+		this.Run("health 0");
+		Assert.False(this.host.xui.FindWindowGroupByName("questTracker").GetChildByType<XUiC_QuestTrackerWindow>().ViewComponent.IsVisible);
 	}
 
 	[Fact]
