@@ -1441,7 +1441,8 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			if (!this.items[m].IsEmpty())
 			{
 				ItemStack itemStack3 = this.items[m];
-				if (itemStack3.itemValue.type == this.repairedItem.type)
+				// Only one item of the repaired kind is an ingredient; another stays out of the repair.
+				if (itemStack3.itemValue.type == this.repairedItem.type && !this.currentRecipeToCraft.ingredients.Exists(s => s.itemValue.type == this.repairedItem.type))
 				{
 					this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), this.items[m].count);
 				}

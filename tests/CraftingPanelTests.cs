@@ -73,6 +73,9 @@ public class CraftingPanelTests : HostTest
 		this.Run("click", "wait 6.2");
 		Assert.Equal("stoneAxe x1", Items(this.host.bag));
 		Assert.Equal("repairKit x2", Items(this.host.crafting));
+		// With two worn axes one is repaired, and the other stays in the grid.
+		this.Run("drop grid 0 stoneAxe wear=100", "drop grid 3 stoneAxe wear=50", "click", "wait 2.2");
+		Assert.Equal("repairKit x1 | stoneAxe x1 wear=50", Items(this.host.crafting));
 	}
 
 	[Fact]
