@@ -124,10 +124,14 @@ public class NGuiInvGrid : MonoBehaviour
 
 	/// <summary>
 	/// Picks up _count from slot _idx, the whole stack when it cannot be split; the count change
-	/// comes first, then the removal once the slot is empty.
+	/// comes first, then the removal once the slot is empty. An empty slot gives nothing.
 	/// </summary>
 	public ItemStack OnPickup(int _idx, int _count)
 	{
+		if (this.items[_idx].IsEmpty())
+		{
+			return ItemStack.Empty.Clone();
+		}
 		ItemStack taken = this.items[_idx].Clone();
 		if (this.CanSplitStack())
 		{

@@ -117,7 +117,9 @@ public class CraftingPanelTests : HostTest
 	[Fact]
 	public void TakingAPartOutKeepsThePartsAndUsesUpTheWeapon()
 	{
-		this.Run("drop output 0 pistol", "take grid 0");
+		this.Run("drop output 0 pistol", "take grid 5");
+		Assert.Equal(NGuiInvGridCrafting.BreakdownType.Part, this.host.crafting.ItemBreakDownType);
+		this.Run("take grid 0");
 		Assert.Equal("pistolGrip x1", Items(this.host.crafting));
 		Assert.Equal(string.Empty, Items(this.host.output));
 		Assert.Equal(NGuiInvGridCrafting.BreakdownType.None, this.host.crafting.ItemBreakDownType);
