@@ -241,7 +241,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 
 	/// <summary>
 	/// In Recipe mode the grid shows scrap ingredients. Any count change cancels that preview and
-	/// clears the output slot before the count is applied.
+	/// clears the output slot before the count is applied. The grid is then matched again.
 	/// </summary>
 	public override void OnItemCountChanged(int _idx, int _count)
 	{
