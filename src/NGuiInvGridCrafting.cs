@@ -226,9 +226,9 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			// UpdateCraftedItem resets the timer to a full recipe time. The value is saved before
 			// the call and put back after it, so progress survives the reopen.
-			float num = this.currentRecipeTimer;
+			float savedTimer = this.currentRecipeTimer;
 			this.UpdateCraftedItem(NGuiInvGridCrafting.UpdateCraftedItemReason.None);
-			this.currentRecipeTimer = num;
+			this.currentRecipeTimer = savedTimer;
 		}
 		this.updateGridBackgroundForRecipe(false);
 	}
@@ -338,20 +338,20 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	/// </summary>
 	protected float GetModifiedRecipeTime()
 	{
-		float num = -1f;
+		float recipeTime = -1f;
 		if (this.currentRecipeToCraft != null)
 		{
-			num = this.currentRecipeToCraft.craftingTime;
+			recipeTime = this.currentRecipeToCraft.craftingTime;
 			if (GameStats.GetInt(EnumGameStats.CraftTimer) == 0)
 			{
-				num = 0f;
+				recipeTime = 0f;
 			}
 			else if (GameStats.GetInt(EnumGameStats.CraftTimer) == 2)
 			{
-				num /= 2f;
+				recipeTime /= 2f;
 			}
 		}
-		return num;
+		return recipeTime;
 	}
 
 	protected void resetTimers()
@@ -426,8 +426,8 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	protected bool checkOutputMatchesAndCanStack()
 	{
 		// Uses a bitwise &, so CanStack is evaluated even when the types differ.
-		bool flag = this.currentRecipeToCraft.itemValueType == this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.type;
-		return flag & ItemClass.list[this.currentRecipeToCraft.itemValueType].CanStack();
+		bool isSameItem = this.currentRecipeToCraft.itemValueType == this.uiInvGridCraftedItem.GetItemStack()[0].itemValue.type;
+		return isSameItem & ItemClass.list[this.currentRecipeToCraft.itemValueType].CanStack();
 	}
 
 	protected void setRecipeName()
@@ -476,7 +476,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 					{
 						if (!this.items[j].IsEmpty())
 						{
-							if ((int)ItemClass.GetForId(this.items[j].itemValue.type).Part == i)
+							if (ItemClass.GetForId(this.items[j].itemValue.type).Part == i)
 							{
 								itemValue.Parts[i] = this.items[j].itemValue.Clone();
 								break;
@@ -496,14 +496,14 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 							ItemStack itemStack = this.currentRecipeToCraft.ingredients[l];
 							if (itemStack.itemValue.type == this.items[k].itemValue.type && itemStack.count == 0)
 							{
-								int num = itemValue.Attachments.Length;
-								ItemValue[] array = new ItemValue[num + 1];
-								for (int m = 0; m < num; m++)
+								int attachmentCount = itemValue.Attachments.Length;
+								ItemValue[] attachments = new ItemValue[attachmentCount + 1];
+								for (int m = 0; m < attachmentCount; m++)
 								{
-									array[m] = itemValue.Attachments[m].Clone();
+									attachments[m] = itemValue.Attachments[m].Clone();
 								}
-								array[num] = this.items[k].itemValue.Clone();
-								itemValue.Attachments = array;
+								attachments[attachmentCount] = this.items[k].itemValue.Clone();
+								itemValue.Attachments = attachments;
 								this.items[k].count--;
 								if (this.items[k].count == 0)
 								{
@@ -517,75 +517,74 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			}
 			else if (ItemClass.GetForId(itemValue.type).HasQuality)
 			{
-				Skill skill2 = this.player.Skills.GetSkill(itemValue.type, false);
-				ItemClass forId2 = ItemClass.GetForId(itemValue.type);
-				float num3 = 0f;
-				if (skill2 != null && forId2 != null)
+				Skill skill = this.player.Skills.GetSkill(itemValue.type, false);
+				ItemClass forId = ItemClass.GetForId(itemValue.type);
+				float quality = 0f;
+				if (skill != null && forId != null)
 				{
 					// Quality rises by 6 per skill level above 1 plus a fraction of the current
 					// level. For example, level 3 at 50% gives 2*6+3 = 15. Without a skill it is
 					// player level*10 plus a random 0..49. The result is clamped to 1..600.
-					num3 = (float)((skill2.Level - 1) * 6 + (int)(skill2.PercentThisLevel * 6f));
-					skill2.AddExperience(forId2.CraftingSkillExp, true, -1, true);
+					quality = (skill.Level - 1) * 6 + (int)(skill.PercentThisLevel * 6f);
+					skill.AddExperience(forId.CraftingSkillExp, true, -1, true);
 				}
 				else
 				{
-					num3 = (float)(this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50));
+					quality = this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50);
 				}
-				itemValue.Quality = Mathf.Clamp((int)num3, 1, 600);
+				itemValue.Quality = Mathf.Clamp((int)quality, 1, 600);
 			}
 		}
-		int num4;
+		int craftedCount;
 		// With instant crafting, every remaining unit finishes at once.
 		if (this.GetModifiedRecipeTime() == 0f)
 		{
-			num4 = this.totalLeftToCraft;
+			craftedCount = this.totalLeftToCraft;
 		}
 		else
 		{
 			// One unit finishes, plus one more for each full recipe length that the timer overran.
 			// For example, timer -7 with recipe time 3 gives 1+2 = 3 units, capped at
 			// totalLeftToCraft.
-			num4 = 1 + (int)Math.Truncate((double)(Mathf.Abs(this.currentRecipeTimer) / this.GetModifiedRecipeTime()));
-			num4 = Mathf.Clamp(num4, 0, this.totalLeftToCraft);
+			craftedCount = 1 + (int)Math.Truncate(Mathf.Abs(this.currentRecipeTimer) / this.GetModifiedRecipeTime());
+			craftedCount = Mathf.Clamp(craftedCount, 0, this.totalLeftToCraft);
 		}
-		CraftingGrid craftingGrid = new CraftingGrid(this.items, this.col, this.row);
-		craftingGrid.Remove(this.currentRecipeToCraft, num4);
+		new CraftingGrid(this.items, this.col, this.row).Remove(this.currentRecipeToCraft, craftedCount);
 		this.SetContent(this.items);
-		int num5 = num4 * this.currentRecipeToCraft.count;
-		int value = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
+		int outputCount = craftedCount * this.currentRecipeToCraft.count;
+		int stackSize = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
 		// Output larger than one stack is handed out in full stacks. For items with quality, each
 		// full stack after the first gets a newly rolled quality.
-		while (num5 > value)
+		while (outputCount > stackSize)
 		{
-			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), value));
-			num5 -= value;
+			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), stackSize));
+			outputCount -= stackSize;
 			if (ItemClass.GetForId(itemValue.type).HasQuality)
 			{
-				Skill skill3 = this.player.Skills.GetSkill(itemValue.type, false);
-				ItemClass forId3 = ItemClass.GetForId(itemValue.type);
-				float num6 = 0f;
-				if (skill3 != null && forId3 != null)
+				Skill skill = this.player.Skills.GetSkill(itemValue.type, false);
+				ItemClass forId = ItemClass.GetForId(itemValue.type);
+				float quality = 0f;
+				if (skill != null && forId != null)
 				{
-					num6 = (float)((skill3.Level - 1) * 6 + (int)(skill3.PercentThisLevel * 6f));
-					skill3.AddExperience(forId3.CraftingSkillExp, true, -1, true);
+					quality = (skill.Level - 1) * 6 + (int)(skill.PercentThisLevel * 6f);
+					skill.AddExperience(forId.CraftingSkillExp, true, -1, true);
 				}
 				else
 				{
-					num6 = (float)(this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50));
+					quality = this.player.GetLevel() * 10 + UnityEngine.Random.Range(0, 50);
 				}
-				itemValue.Quality = Mathf.Clamp((int)num6, 1, 600);
+				itemValue.Quality = Mathf.Clamp((int)quality, 1, 600);
 			}
 		}
-		if (num5 > 0)
+		if (outputCount > 0)
 		{
-			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), num5));
+			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue.Clone(), outputCount));
 		}
-		this.totalLeftToCraft -= num4;
-		if (num4 > 0)
+		this.totalLeftToCraft -= craftedCount;
+		if (craftedCount > 0)
 		{
 			Audio.Manager.BroadcastPlay("UIPopup");
-			this.updateExp(num4);
+			this.updateExp(craftedCount);
 			this.uiListCraftableItems.RefreshCraftableItems();
 		}
 		// With more units still to make, the timer restarts for the next unit. Crafting pauses if
@@ -661,7 +660,7 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	/// </summary>
 	protected float getSecondsPassed()
 	{
-		return (float)(this.getTicksPassed() / 20UL) - Time.deltaTime;
+		return this.getTicksPassed() / 20UL - Time.deltaTime;
 	}
 
 	protected float getTimeLeft()
@@ -712,11 +711,11 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	{
 		// Total time left is the full time of the remaining units after this one, plus this unit's
 		// own remaining time.
-		float num = (this.GetModifiedRecipeTime() != 0f) ? (((float)this.getTotalLeftToCraft() - 1f) * this.GetModifiedRecipeTime() + this.currentRecipeTimer) : 0f;
-		num = ((num > 0f) ? num : 0f);
-		int num2 = (int)num / 60;
-		int num3 = (int)num % 60;
-		this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), num2, (num3 >= 10) ? string.Empty : "0", num3);
+		float timeLeft = (this.GetModifiedRecipeTime() != 0f) ? ((this.getTotalLeftToCraft() - 1f) * this.GetModifiedRecipeTime() + this.currentRecipeTimer) : 0f;
+		timeLeft = ((timeLeft > 0f) ? timeLeft : 0f);
+		int minutes = (int)timeLeft / 60;
+		int seconds = (int)timeLeft % 60;
+		this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), minutes, (seconds >= 10) ? string.Empty : "0", seconds);
 	}
 
 	protected void updateOutputCount()
@@ -770,9 +769,9 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			return;
 		}
-		if ((float)(this.getTicksPassed() / 20UL) - Time.deltaTime > 0f)
+		if (this.getTicksPassed() / 20UL - Time.deltaTime > 0f)
 		{
-			this.currentRecipeTimer -= (float)(this.getTicksPassed() / 20UL) - Time.deltaTime;
+			this.currentRecipeTimer -= this.getTicksPassed() / 20UL - Time.deltaTime;
 		}
 		else
 		{
@@ -829,17 +828,17 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			for (int j = 0; j < this.items.Length; j++)
 			{
-				bool flag2 = false;
+				bool isIngredient = false;
 				for (int k = 0; k < this.currentRecipeToCraft.ingredients.Count; k++)
 				{
 					ItemStack itemStack = this.currentRecipeToCraft.ingredients[k];
 					if (itemStack.itemValue.type == this.items[j].itemValue.type)
 					{
-						flag2 = true;
+						isIngredient = true;
 						break;
 					}
 				}
-				if (!flag2)
+				if (!isIngredient)
 				{
 					if (this.items[j].IsEmpty())
 					{
@@ -917,26 +916,26 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			return;
 		}
-		int num = 0;
+		int recipeIndex = 0;
 		// A running craft, or a recipe just picked from the list, keeps the current recipe instead
 		// of matching the grid again.
 		if (!this.isRecipeFromList && !this.isCrafting)
 		{
-			this.currentRecipeToCraft = CraftingManager.GetCraftableRecipe(new CraftingGrid(ItemStack.Clone(this.items), this.col, this.row), out num);
+			this.currentRecipeToCraft = CraftingManager.GetCraftableRecipe(new CraftingGrid(ItemStack.Clone(this.items), this.col, this.row), out recipeIndex);
 		}
 		else
 		{
 			this.isRecipeFromList = false;
 		}
 		this.totalLeftToCraft = 0;
-		float num2 = 0f;
-		float num3 = 0f;
+		float totalTime = 0f;
+		float scrapCount = 0f;
 		if (this.breakDownType == NGuiInvGridCrafting.BreakdownType.None)
 		{
 			if (this.repairItemUsingTool())
 			{
 				this.totalLeftToCraft = 1;
-				num2 = (float)this.totalLeftToCraft * this.GetModifiedRecipeTime();
+				totalTime = this.totalLeftToCraft * this.GetModifiedRecipeTime();
 				this.currentRecipeTimer = this.GetModifiedRecipeTime();
 			}
 			else if (this.currentRecipeToCraft != null)
@@ -944,26 +943,26 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 				// Scrap recipes do not go through normal ingredient removal. breakDownItemToScrap
 				// builds their count and time itself.
 				this.totalLeftToCraft = ((!this.currentRecipeToCraft.wildcardForgeCategory) ? this.currentRecipeToCraft.RemoveRecipeFromItemStack(ItemStack.Clone(this.items), -1) : 0);
-				if (this.totalLeftToCraft <= 0 && this.breakDownItemToScrap(ref num3, ref num2))
+				if (this.totalLeftToCraft <= 0 && this.breakDownItemToScrap(ref scrapCount, ref totalTime))
 				{
 					this.totalLeftToCraft = 1;
 					this.currentRecipeTimer = this.GetModifiedRecipeTime();
-					num2 = this.currentRecipeTimer;
+					totalTime = this.currentRecipeTimer;
 				}
 				else if (this.totalLeftToCraft > 0)
 				{
-					num2 = (float)this.totalLeftToCraft * this.GetModifiedRecipeTime();
+					totalTime = this.totalLeftToCraft * this.GetModifiedRecipeTime();
 					if (!this.isCrafting)
 					{
 						this.currentRecipeTimer = this.GetModifiedRecipeTime();
 					}
 				}
 			}
-			else if (this.breakDownItemToScrap(ref num3, ref num2))
+			else if (this.breakDownItemToScrap(ref scrapCount, ref totalTime))
 			{
 				this.totalLeftToCraft = 1;
 				this.currentRecipeTimer = this.GetModifiedRecipeTime();
-				num2 = this.currentRecipeTimer;
+				totalTime = this.currentRecipeTimer;
 			}
 		}
 		if (this.currentRecipeToCraft == null)
@@ -993,15 +992,15 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			this.sprCraftingProgressPercentage.fillAmount = 0f;
 			this.currentRecipeTimer = 0f;
 			this.totalLeftToCraft = 0;
-			num2 = 0f;
+			totalTime = 0f;
 		}
-		num2 = ((num2 < 0f) ? 0f : num2);
+		totalTime = ((totalTime < 0f) ? 0f : totalTime);
 		if (!this.isCrafting)
 		{
 			this.lblCount.text = ((this.currentRecipeToCraft == null) ? 0 : (this.totalLeftToCraft * this.currentRecipeToCraft.count)).ToString();
-			int num4 = (int)num2 / 60;
-			int num5 = (int)num2 % 60;
-			this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), num4, (num5 >= 10) ? string.Empty : "0", num5);
+			int minutes = (int)totalTime / 60;
+			int seconds = (int)totalTime % 60;
+			this.lblTime.text = string.Format(Localization.Get("crafting_timer", string.Empty), minutes, (seconds >= 10) ? string.Empty : "0", seconds);
 		}
 		if (this.currentRecipeToCraft != null)
 		{
@@ -1097,18 +1096,18 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			if (_showMessage)
 			{
-				string text = string.Empty;
+				string itemName = string.Empty;
 				ItemClass forId = ItemClass.GetForId(_itemStack.itemValue.type);
 				if (forId.IsBlock())
 				{
 					int type = Block.GetBlockValue(forId.GetItemName()).type;
-					text = Block.list[type].GetLocalizedBlockName();
+					itemName = Block.list[type].GetLocalizedBlockName();
 				}
 				else
 				{
-					text = forId.GetLocalizedItemName();
+					itemName = forId.GetLocalizedItemName();
 				}
-				GameManager.ShowTooltip(this.player, string.Format(Localization.Get("xuiCraftFailAlreadyInInventory", string.Empty), text));
+				GameManager.ShowTooltip(this.player, string.Format(Localization.Get("xuiCraftFailAlreadyInInventory", string.Empty), itemName));
 			}
 			return false;
 		}
@@ -1121,24 +1120,24 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	/// </summary>
 	public void putOutputInBagOrQuickAccess()
 	{
-		ItemStack[] itemStack = this.uiInvGridCraftedItem.GetItemStack();
-		for (int i = 0; i < itemStack.Length; i++)
+		ItemStack[] outputStacks = this.uiInvGridCraftedItem.GetItemStack();
+		for (int i = 0; i < outputStacks.Length; i++)
 		{
-			ItemStack itemStack2 = itemStack[i];
-			if (!itemStack2.IsEmpty())
+			ItemStack outputStack = outputStacks[i];
+			if (!outputStack.IsEmpty())
 			{
-				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref itemStack2, null, null);
+				NGuiInvGrid.TransferItemStackToBagAndBeltNoUpdate(this.uiBag, this.uiQuickAccess, ref outputStack, null, null);
 			}
-			if (!itemStack2.IsEmpty())
+			if (!outputStack.IsEmpty())
 			{
-				this.dropItemStackOnGround(itemStack2);
+				this.dropItemStackOnGround(outputStack);
 			}
-			if (!itemStack2.IsEmpty())
+			if (!outputStack.IsEmpty())
 			{
-				this.dropItemStackOnGround(itemStack2);
+				this.dropItemStackOnGround(outputStack);
 			}
 		}
-		this.uiInvGridCraftedItem.SetContent(itemStack, true);
+		this.uiInvGridCraftedItem.SetContent(outputStacks, true);
 		this.uiInvGridCraftedItem.UpdateContent();
 		this.uiBag.UpdateContent();
 		this.uiQuickAccess.UpdateContent();
@@ -1155,10 +1154,10 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			foreach (ItemStack itemStack in this.GetItemStack())
 			{
-				ItemStack itemStack2 = itemStack.Clone();
-				if (!itemStack2.IsEmpty() && !this.player.bag.AddItem(itemStack2) && !this.player.inventory.AddItem(itemStack2))
+				ItemStack itemStackCopy = itemStack.Clone();
+				if (!itemStackCopy.IsEmpty() && !this.player.bag.AddItem(itemStackCopy) && !this.player.inventory.AddItem(itemStackCopy))
 				{
-					GameManager.Instance.ItemDropServer(itemStack2, this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), -1, 60f);
+					GameManager.Instance.ItemDropServer(itemStackCopy, this.player.GetPosition(), new Vector3(0.5f, 0f, 0.5f), -1, 60f);
 				}
 			}
 			this.ClearItemStack();
@@ -1200,9 +1199,9 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 				return true;
 			}
 		}
-		foreach (ItemStack itemStack2 in this.uiQuickAccess.GetItemStack())
+		foreach (ItemStack itemStack in this.uiQuickAccess.GetItemStack())
 		{
-			if (itemStack2.itemValue.type == _itemType)
+			if (itemStack.itemValue.type == _itemType)
 			{
 				return true;
 			}
@@ -1287,33 +1286,33 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			return false;
 		}
 		ItemValue itemValue = new ItemValue(this.currentRecipeToCraft.itemValueType, false);
-		float num = this.currentRecipeToCraft.craftingTime * 0.2f;
-		bool flag = false;
+		float timePerUnit = this.currentRecipeToCraft.craftingTime * 0.2f;
+		bool hasWeightless = false;
 		this.currentRecipeToCraft = this.createRecipeStub(0, false, string.Empty, 0, false);
 		this.currentRecipeToCraft.itemValueType = itemValue.type;
-		for (int num2 = 0; num2 < this.items.Length; num2++)
+		for (int i = 0; i < this.items.Length; i++)
 		{
-			if (!this.items[num2].IsEmpty())
+			if (!this.items[i].IsEmpty())
 			{
-				if (ItemClass.GetForId(this.items[num2].itemValue.type).GetWeight() != 0)
+				if (ItemClass.GetForId(this.items[i].itemValue.type).GetWeight() != 0)
 				{
-					leftToCraft += (float)this.items[num2].count * ((float)ItemClass.GetForId(this.items[num2].itemValue.type).GetWeight() / (float)ItemClass.GetForId(itemValue.type).GetWeight());
-					this.currentRecipeToCraft.AddIngredient(this.items[num2].itemValue.Clone(), this.items[num2].count);
+					leftToCraft += this.items[i].count * ((float)ItemClass.GetForId(this.items[i].itemValue.type).GetWeight() / ItemClass.GetForId(itemValue.type).GetWeight());
+					this.currentRecipeToCraft.AddIngredient(this.items[i].itemValue.Clone(), this.items[i].count);
 				}
-				else if (Block.list[this.items[num2].itemValue.ToBlockValue().type].GetWeight() > 0)
+				else if (Block.list[this.items[i].itemValue.ToBlockValue().type].GetWeight() > 0)
 				{
-					leftToCraft += (float)this.items[num2].count * ((float)Block.list[this.items[num2].itemValue.ToBlockValue().type].GetWeight() / (float)ItemClass.GetForId(itemValue.type).GetWeight());
-					this.currentRecipeToCraft.AddIngredient(this.items[num2].itemValue.Clone(), this.items[num2].count);
+					leftToCraft += this.items[i].count * ((float)Block.list[this.items[i].itemValue.ToBlockValue().type].GetWeight() / ItemClass.GetForId(itemValue.type).GetWeight());
+					this.currentRecipeToCraft.AddIngredient(this.items[i].itemValue.Clone(), this.items[i].count);
 				}
 				else
 				{
-					flag = true;
+					hasWeightless = true;
 				}
 			}
 		}
-		if (!flag)
+		if (!hasWeightless)
 		{
-			totalTimeLeft += (int)leftToCraft * num;
+			totalTimeLeft += (int)leftToCraft * timePerUnit;
 			// The yield is cut down to a whole number here, so a fractional remainder is lost.
 			this.currentRecipeToCraft.count = (int)leftToCraft;
 			this.currentRecipeToCraft.craftingTime = (int)totalTimeLeft;
@@ -1340,37 +1339,37 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		// empty.
 		int meta = itemValue.Meta;
 		itemValue.Meta = 0;
-		ItemValue itemValue2 = ItemClass.GetItem((ItemClass.list[itemValue.type].Actions[0] as ItemActionAttack).MagazineItemNames[(int)itemValue.SelectedAmmoTypeIndex], false).Clone();
-		ItemStack itemStack = new ItemStack(itemValue2, meta);
+		ItemValue ammoItem = ItemClass.GetItem((ItemClass.list[itemValue.type].Actions[0] as ItemActionAttack).MagazineItemNames[itemValue.SelectedAmmoTypeIndex], false).Clone();
+		ItemStack ammoStack = new ItemStack(ammoItem, meta);
 		ItemActionRanged itemActionRanged = ItemClass.list[itemValue.type].Actions[0] as ItemActionRanged;
 		if (itemActionRanged.IsSingleMagazineUsage() && meta == itemActionRanged.BulletsPerMagazine)
 		{
-			this.putItemStackInBagOrQuickAccess(new ItemStack(itemValue2, 1));
+			this.putItemStackInBagOrQuickAccess(new ItemStack(ammoItem, 1));
 		}
 		else if (!itemActionRanged.IsSingleMagazineUsage())
 		{
-			this.putItemStackInBagOrQuickAccess(itemStack);
+			this.putItemStackInBagOrQuickAccess(ammoStack);
 		}
 		this.uiInvGridCraftedItem.SetContent(new ItemStack[]
 		{
 			new ItemStack(itemValue, 1)
 		});
 		this.uiInvGridCraftedItem.UpdateContent();
-		int num = 0;
+		int slot = 0;
 		for (int i = 0; i < itemValue.Parts.Length; i++)
 		{
 			if (itemValue.Parts[i] != null)
 			{
-				this.items[num] = new ItemStack(itemValue.Parts[i].Clone(), 1);
-				num++;
+				this.items[slot] = new ItemStack(itemValue.Parts[i].Clone(), 1);
+				slot++;
 			}
 		}
 		for (int j = 0; j < itemValue.Attachments.Length; j++)
 		{
 			if (itemValue.Attachments[j] != null)
 			{
-				this.items[num] = new ItemStack(itemValue.Attachments[j].Clone(), 1);
-				num++;
+				this.items[slot] = new ItemStack(itemValue.Attachments[j].Clone(), 1);
+				slot++;
 			}
 		}
 		this.SetContent(this.items);
@@ -1385,20 +1384,20 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 	protected bool repairItemUsingTool()
 	{
 		this.repairedItem = ItemValue.None.Clone();
-		bool flag = false;
-		bool flag2 = false;
-		int num = 0;
+		bool hasWornItem = false;
+		bool hasRepairTool = false;
+		int amountRepaired = 0;
 		for (int i = 0; i < this.items.Length; i++)
 		{
 			ItemStack itemStack = this.items[i];
 			if (!itemStack.IsEmpty() && ItemClass.GetForId(itemStack.itemValue.type).RepairTools != null && ItemClass.GetForId(itemStack.itemValue.type).RepairTools.Length > 0 && itemStack.itemValue.UseTimes != 0)
 			{
 				this.repairedItem = itemStack.itemValue.Clone();
-				flag = true;
+				hasWornItem = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!hasWornItem)
 		{
 			return false;
 		}
@@ -1407,64 +1406,64 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			for (int k = 0; k < this.items.Length; k++)
 			{
-				ItemStack itemStack2 = this.items[k].Clone();
-				if (!itemStack2.IsEmpty() && ItemClass.GetForId(this.repairedItem.type).RepairTools[j].Equals(ItemClass.GetForId(itemStack2.itemValue.type).Name))
+				ItemStack itemStack = this.items[k].Clone();
+				if (!itemStack.IsEmpty() && ItemClass.GetForId(this.repairedItem.type).RepairTools[j].Equals(ItemClass.GetForId(itemStack.itemValue.type).Name))
 				{
-					flag2 = true;
+					hasRepairTool = true;
 					break;
 				}
 			}
 			j++;
 		}
-		if (!flag2)
+		if (!hasRepairTool)
 		{
 			this.repairedItem = ItemValue.None.Clone();
 			return false;
 		}
 		this.currentRecipeToCraft = this.createRepairRecipeStub();
-		int num2 = (int)this.repairedItem.UseTimes;
-		int num3 = 0;
+		int wear = (int)this.repairedItem.UseTimes;
+		int mostWornPartWear = 0;
 		// For items with parts, the wear to cover is that of the most worn part.
 		if (ItemClass.list[this.repairedItem.type].HasParts)
 		{
 			for (int l = 0; l < this.repairedItem.Parts.Length; l++)
 			{
-				if (this.repairedItem.Parts[l] != null && num3 < this.repairedItem.Parts[l].UseTimes)
+				if (this.repairedItem.Parts[l] != null && mostWornPartWear < this.repairedItem.Parts[l].UseTimes)
 				{
-					num3 = (int)this.repairedItem.Parts[l].UseTimes;
+					mostWornPartWear = (int)this.repairedItem.Parts[l].UseTimes;
 				}
 			}
-			num2 = num3;
+			wear = mostWornPartWear;
 		}
 		for (int m = 0; m < this.items.Length; m++)
 		{
 			if (!this.items[m].IsEmpty())
 			{
-				ItemStack itemStack3 = this.items[m];
+				ItemStack itemStack = this.items[m];
 				// Only one item of the repaired kind is an ingredient; another stays out of the repair.
-				if (itemStack3.itemValue.type == this.repairedItem.type && !this.currentRecipeToCraft.ingredients.Exists(s => s.itemValue.type == this.repairedItem.type))
+				if (itemStack.itemValue.type == this.repairedItem.type && !this.currentRecipeToCraft.ingredients.Exists(s => s.itemValue.type == this.repairedItem.type))
 				{
 					this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), this.items[m].count);
 				}
-				else if (ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount != null && ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount.Value > 0)
+				else if (ItemClass.GetForId(itemStack.itemValue.type).RepairAmount != null && ItemClass.GetForId(itemStack.itemValue.type).RepairAmount.Value > 0)
 				{
 					for (int n = 0; n < ItemClass.GetForId(this.repairedItem.type).RepairTools.Length; n++)
 					{
-						if (ItemClass.GetItem(ItemClass.GetForId(this.repairedItem.type).RepairTools[n].Value, false).type == itemStack3.itemValue.type)
+						if (ItemClass.GetItem(ItemClass.GetForId(this.repairedItem.type).RepairTools[n].Value, false).type == itemStack.itemValue.type)
 						{
-							int num4 = 0;
-							for (int num5 = 0; num5 < itemStack3.count; num5++)
+							int toolsUsed = 0;
+							for (int unit = 0; unit < itemStack.count; unit++)
 							{
 								// Units after the wear is covered are neither counted nor used.
 								// For example, wear 250 with amount 100 uses 3 units.
-								if (num2 > num)
+								if (wear > amountRepaired)
 								{
-									num += ItemClass.GetForId(itemStack3.itemValue.type).RepairAmount.Value;
-									this.currentRecipeToCraft.craftingTime += ItemClass.GetForId(itemStack3.itemValue.type).RepairTime.Value;
-									num4++;
+									amountRepaired += ItemClass.GetForId(itemStack.itemValue.type).RepairAmount.Value;
+									this.currentRecipeToCraft.craftingTime += ItemClass.GetForId(itemStack.itemValue.type).RepairTime.Value;
+									toolsUsed++;
 								}
 							}
-							this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), num4);
+							this.currentRecipeToCraft.AddIngredient(this.items[m].itemValue.Clone(), toolsUsed);
 						}
 					}
 				}
@@ -1476,19 +1475,19 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 			this.currentRecipeToCraft.craftExpGain = 1;
 			if (ItemClass.list[this.repairedItem.type].HasParts)
 			{
-				for (int num6 = 0; num6 < this.repairedItem.Parts.Length; num6++)
+				for (int partIndex = 0; partIndex < this.repairedItem.Parts.Length; partIndex++)
 				{
-					if (this.repairedItem.Parts[num6] != null && this.repairedItem.Parts[num6].UseTimes > 0f)
+					if (this.repairedItem.Parts[partIndex] != null && this.repairedItem.Parts[partIndex].UseTimes > 0f)
 					{
 						// The amount restored is taken off every worn part and clamped to
 						// 0..MaxUseTimes.
-						this.repairedItem.Parts[num6].UseTimes = Mathf.Clamp(this.repairedItem.Parts[num6].UseTimes - num, 0f, this.repairedItem.Parts[num6].MaxUseTimes);
+						this.repairedItem.Parts[partIndex].UseTimes = Mathf.Clamp(this.repairedItem.Parts[partIndex].UseTimes - amountRepaired, 0f, this.repairedItem.Parts[partIndex].MaxUseTimes);
 					}
 				}
 			}
 			else
 			{
-				this.repairedItem.UseTimes = Mathf.Clamp(this.repairedItem.UseTimes - num, 0f, this.repairedItem.MaxUseTimes);
+				this.repairedItem.UseTimes = Mathf.Clamp(this.repairedItem.UseTimes - amountRepaired, 0f, this.repairedItem.MaxUseTimes);
 			}
 			return true;
 		}
@@ -1535,46 +1534,46 @@ public class NGuiInvGridCrafting : NGuiInvGrid, INGuiButtonOnClick, IInvGridChan
 		{
 			if (this.GetModifiedRecipeTime() == 0f)
 			{
-				int num = this.totalLeftToCraft * this.currentRecipeToCraft.count;
-				int value = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
+				int leftToPlace = this.totalLeftToCraft * this.currentRecipeToCraft.count;
+				int stackSize = ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Stacknumber.Value;
 				ItemStack[] slots = this.player.bag.GetSlots();
 				for (int i = 0; i < slots.Length; i++)
 				{
 					if (slots[i] != null && !slots[i].IsEmpty() && slots[i].CanStackWith(new ItemStack(new ItemValue(this.currentRecipeToCraft.itemValueType, false), 1)))
 					{
-						int num2 = value - slots[i].count;
-						num -= ((num >= num2) ? num2 : num);
+						int room = stackSize - slots[i].count;
+						leftToPlace -= ((leftToPlace >= room) ? room : leftToPlace);
 					}
 					else if (slots[i] == null || slots[i].IsEmpty())
 					{
-						num -= ((num <= value) ? num : value);
+						leftToPlace -= ((leftToPlace <= stackSize) ? leftToPlace : stackSize);
 					}
-					if (num == 0)
+					if (leftToPlace == 0)
 					{
 						break;
 					}
 				}
-				if (num > 0)
+				if (leftToPlace > 0)
 				{
 					for (int j = 0; j < 7; j++)
 					{
 						ItemStack item = this.player.inventory.GetItem(j);
 						if (item != null && !item.IsEmpty() && item.CanStackWith(new ItemStack(new ItemValue(this.currentRecipeToCraft.itemValueType, false), 1)))
 						{
-							int num3 = value - item.count;
-							num -= ((num >= num3) ? num3 : num);
+							int room = stackSize - item.count;
+							leftToPlace -= ((leftToPlace >= room) ? room : leftToPlace);
 						}
 						else if (item == null || item.IsEmpty())
 						{
-							num -= ((num <= value) ? num : value);
+							leftToPlace -= ((leftToPlace <= stackSize) ? leftToPlace : stackSize);
 						}
-						if (num == 0)
+						if (leftToPlace == 0)
 						{
 							break;
 						}
 					}
 				}
-				if (num > 0)
+				if (leftToPlace > 0)
 				{
 					GameManager.ShowTooltip(this.player, string.Format(Localization.Get("xuiCraftFailAlreadyInInventory", string.Empty), ItemClass.GetForId(this.currentRecipeToCraft.itemValueType).Name));
 					this.isCrafting = false;
