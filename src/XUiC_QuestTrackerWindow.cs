@@ -128,10 +128,10 @@ public class XUiC_QuestTrackerWindow : XUiController
 				dictionary.Add("questIconHeight", 5);
 				XUiC_QuestTrackerWindow.dictionary = dictionary;
 			}
-			int num;
-			if (XUiC_QuestTrackerWindow.dictionary.TryGetValue(fieldName, out num))
+			int fieldIndex;
+			if (XUiC_QuestTrackerWindow.dictionary.TryGetValue(fieldName, out fieldIndex))
 			{
-				switch (num)
+				switch (fieldIndex)
 				{
 				case 0:
 					value = (this.currentQuest == null) ? string.Empty : this.currentQuestClass.Name;

@@ -47,11 +47,11 @@ public partial class XUiC_QuestWindowGroup : XUiController
 		this.xui.calloutWindow.AddCallout(UIUtils.ButtonIcon.FaceButtonSouth, "quest_setActive", XUiC_GamepadCalloutWindow.CalloutType.Menu);
 		this.xui.calloutWindow.AddCallout(UIUtils.ButtonIcon.FaceButtonEast, "quest_abandon", XUiC_GamepadCalloutWindow.CalloutType.Menu);
 		this.xui.calloutWindow.EnableCallouts(XUiC_GamepadCalloutWindow.CalloutType.Menu, 0.0f);
-		XUiC_WindowSelector childByType = this.xui.FindWindowGroupByName(QuestTrackerDetailGroup_ID).GetChildByType<XUiC_WindowSelector>();
-		if (childByType != null)
+		XUiC_WindowSelector windowSelector = this.xui.FindWindowGroupByName(QuestTrackerDetailGroup_ID).GetChildByType<XUiC_WindowSelector>();
+		if (windowSelector != null)
 		{
 			// The selector goes back to objectives every time the group opens.
-			childByType.SetSelected("ObjectivesWindow");
+			windowSelector.SetSelected("ObjectivesWindow");
 		}
 	}
 

@@ -92,10 +92,10 @@ public class XUiC_RWGLSystem : XUiController
                 dictionary.Add("", 3);
                 XUiC_RWGLSystem.dictionary = dictionary;
             }
-            int num;
-            if (XUiC_RWGLSystem.dictionary.TryGetValue(fieldName, out num))
+            int fieldIndex;
+            if (XUiC_RWGLSystem.dictionary.TryGetValue(fieldName, out fieldIndex))
             {
-                switch (num)
+                switch (fieldIndex)
                 {
                 case 0:
                     // 公理

@@ -19,7 +19,7 @@ public class XUiV_Table : XUiView
 		this.Table.columns = this.Columns;
 		this.Table.padding = this.Padding;
 		this.uiTransform.localScale = Vector3.one;
-		this.uiTransform.localPosition = new Vector3(this.position.x, (float)this.position.y, 0f);
+		this.uiTransform.localPosition = new Vector3(this.position.x, this.position.y, 0f);
 		this.Table.Reposition();
 	}
 
