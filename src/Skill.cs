@@ -16,7 +16,7 @@ public class Skill
 
 	public float PercentThisLevel
 	{
-		get { return (float)this.experience / (float)this.expToNextLevel; }
+		get { return (float)this.experience / this.expToNextLevel; }
 	}
 
 	private int expToNextLevel
